@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using NLib;
+
+/// <summary>
+/// Logo Scene
+/// </summary>
+public class UILogoScene : UIScene
+{
+    #region UIScene
+    /// <summary>
+    /// 초기화
+    /// </summary>
+    public override void initialize()
+    {
+        // No extra setup beyond the base scene.
+        base.initialize();
+    }
+    #endregion
+}

@@ -1,0 +1,26 @@
+using NLib;
+using UnityEngine;
+
+/// <summary>
+/// Adds one pooled row for every eQuestSlot value, in the enum's declared order.
+/// </summary>
+public class UIQuestLayoutGroup : UILayoutGroup
+{
+    public override void initialize(UILayoutGroupCreateData createData)
+    {
+        base.initialize(createData);
+        addItems();
+    }
+
+    private void addItems()
+    {
+        var list = System.Enum.GetValues(typeof(eQuestSlot));
+        foreach (eQuestSlot slot in list)
+        {
+            var data = new UIQuestLayoutGroupItemCreateData();
+            data._eQuestSlot = slot;
+            addPoolItem<UIQuestLayoutGroupItem>(data);
+        }
+    }
+
+};
