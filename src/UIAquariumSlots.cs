@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using NLib;
+using Console = NLib.Console;
 
 /// <summary>
 /// 어항 하단 슬롯

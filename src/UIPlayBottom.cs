@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using NLib;
+using Console = NLib.Console;
 
 /// <summary>
 /// 플레이씬 하단 

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using NLib;
+using Console = NLib.Console;
 
 /// <summary>
 /// 캐스팅 - 파워

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using NLib;
+using Console = NLib.Console;
 
 /// <summary>
 /// 플레이씬 상자 알림

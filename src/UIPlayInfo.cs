@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using NLib;
+using Console = NLib.Console;
 
 /// <summary>
 /// 플레이씬 인포 UI

@@ -1,4 +1,3 @@
-using Facebook.Unity;
 using Firebase.Analytics;
 using Newtonsoft.Json;
 using NLib;
