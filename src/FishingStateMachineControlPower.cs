@@ -25,7 +25,7 @@ public class FishingStateMachineControlPower : FishingStateMachineCase {
 	public override void begin(params object[] args) {
 		base.begin(args);
 		Console.trace("FishingState : ControlPower");
-		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUISetActiveByFishingPanel(false));
+		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUISetActiveByFishingPanel(false, true));
 		m_uiPlayCastingPowerGauge.setAcitve(true);
 	}
 

@@ -15,7 +15,7 @@ public class FishingStateMachineMove : FishingStateMachineCase {
 	/// </summary>
 	public override void begin(params object[] args) {
 		Console.trace("FishingState : Move");
-		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUISetActiveByMovePanel(false));
+		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUISetActiveByMovePanel(false, true));
 		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgSetCameraState(CameraController.eCamera.Move, m_fishingMgr.player.defaultCameraDummy));
 		UIPlayScene uiPlayScene = MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>();
 		if (uiPlayScene != null) {
@@ -81,8 +81,8 @@ public class FishingStateMachineMove : FishingStateMachineCase {
 	/// </summary>
 	public override void end() {
 		base.end();
-		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUISetActiveByMovePanel(true));
-		m_uiPlayBottom.setActivePanel(true);
+		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUISetActiveByMovePanel(true, true));
+		m_uiPlayBottom.setActivePanel(true, false);
 		m_fishingMgr.player.fishLine.excuteLoose();
 	}
 }

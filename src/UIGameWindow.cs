@@ -42,7 +42,7 @@ public class UIGameWindow : UIWindow {
     public bool isMainWindow { get { return m_isMainWindow; } }
     public bool useBlur { get { return m_useBlur; } }
     public bool useFade { get { return m_useFade; } }
-    public bool useBlockEscapeKey { get { return m_useBlockEscapeKey; } set { m_useBlockEscapeKey = value ; } }
+    public override bool useBlockEscapeKey { get { return m_useBlockEscapeKey; } set { m_useBlockEscapeKey = value ; } }
 
     void Awake() {
 		Console.assert( m_windowTransform != null );
@@ -84,7 +84,7 @@ public class UIGameWindow : UIWindow {
 
 		// The main panel is hidden for every window; fadeClose shows it again only when at most
 		// one window remains.
-		GameMsgManager.i.addMsg( new MsgUISetActiveMainPanel( false ) );
+		GameMsgManager.i.addMsg( new MsgUISetActiveMainPanel( false, true ) );
 
 
 		if( m_useFade ) {

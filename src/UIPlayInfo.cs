@@ -185,7 +185,7 @@ public class UIPlayInfo : UIPanel
                 FirebaseAnalytics.logEvent("EventGetLoginBait");
 
                 // 미끼 사이즈가 설정 안된 경우 기본 사이즈로 설정.
-                if (NonMonoSingleton<User>.instance.userStatus.eBaitSize == UserStatus.eSize.NONE)
+                if (NonMonoSingleton<User>.instance.userStatus.eBaitSize == eSizeType.NONE)
                     NonMonoSingleton<User>.instance.userStatus.eBaitSize = NonMonoSingleton<User>.instance.userStatus.eDefaultBaitSize;
             }
 

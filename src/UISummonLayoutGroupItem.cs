@@ -242,7 +242,7 @@ public class UISummonLayoutGroupItem : UILayoutGroupItem
                         GameUIManager.instance.openObserveSummonWindow(User.instance.userSummon.curSummonedId);
                     });
                 }
-            }));
+            }, null, null));
     }
 
     protected override void Dispose(bool disposing)

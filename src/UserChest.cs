@@ -87,10 +87,10 @@ public class UserChest : UserBase
 
 	public bool acquireChest( int tableId, out int uid, int itemId, int rewardCount )
 	{
-		// When full, uid comes back as eType.None and nothing is created or saved.
+		// When full, uid comes back as eTableId.None and nothing is created or saved.
 		if( m_maxChest <= chests.Count )
 		{
-			uid = (int)eType.None;
+			uid = (int)eTableId.None;
 			return false;
 		}
 

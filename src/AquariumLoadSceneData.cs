@@ -1,0 +1,7 @@
+/// <summary>
+/// Aquarium scene: the aquarium to show.
+/// </summary>
+public class AquariumLoadSceneData : GameLoadSceneData
+{
+    public int aquariumId;
+}

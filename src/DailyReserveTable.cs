@@ -1,0 +1,1 @@
+public class DailyReserveTable : Table<DailyReserveRow> { }

@@ -1,0 +1,25 @@
+using NLib;
+
+/// <summary>
+/// A fish too big for the bait or too strong for the rod got away with the bait: the failed window
+/// shows, the hook effects are reset and the empty hook returns.
+/// </summary>
+public class FishingStateMachineFail : FishingStateMachineCase {
+	public FishingStateMachineFail(StateMachine stateMachine, FishingManager fishingMgr) : base(stateMachine, fishingMgr) {
+
+	}
+
+	public override void begin(params object[] args) {
+		base.begin(args);
+		Console.trace("FishingState : Fail");
+
+		// The window keeps the bait size for its recovery before the reset clears it.
+		MonoSingleton<GameUIManager>.instance.openFailedWindow(new UIGameWindowCreateData());
+		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgResetHookEffect());
+
+		User.instance.userInfo.fishingFailed = false;
+		User.instance.userInfo.fishingFailedByPower = false;
+
+		setCase((int)FishingStateMachine.eCase.ReelReturn);
+	}
+}

@@ -1,0 +1,1 @@
+public class OptionItemTable : Table<OptionItemRow> { }

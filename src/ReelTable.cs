@@ -1,0 +1,1 @@
+public class ReelTable : Table<ReelRow> { }

@@ -1,0 +1,1 @@
+public class ShopTable : Table<ShopRow> { }

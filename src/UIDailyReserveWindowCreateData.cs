@@ -1,0 +1,6 @@
+/// <summary>
+/// Which layout the daily reserve popup opens with.
+/// </summary>
+public class UIDailyReserveWindowCreateData : UIGameWindowCreateData {
+	public UIDailyReserveWindow.eReserveType reserveType;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Aquarium table row ids.
+/// </summary>
+public class eAquariumTableType
+{
+    public const int DefaultAquarium = 1;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Crew animations; the names are the Spine animation names.
+/// </summary>
+public enum eCrewAni
+{
+    Idle,
+    Casting,
+    Reeling,
+}
