@@ -1,10 +1,11 @@
 // The host: does Unity's part for the game. It runs frames at the frame step in real time and reads
-// commands on stdin, one a frame:
+// commands on stdin, one a frame (a line starting with # is a comment):
 //   run SECONDS                 let the game run that long before the next command
 //   call TYPE.METHOD [ARG...]   call a UI event handler on the active component of that type
 //   down TYPE X / up TYPE X     pointer down/up on a touch panel of that type at screen x
 //   tap X Y                     a tap (touch and mouse) at a screen point
 //   esc                         the Escape (back) key
+//   pause 1|0                   the app goes to the background (1) or comes back (0)
 //   screen                      print the texts on screen and the open windows
 //   quit                        send OnApplicationQuit and stop (so does the end of the input)
 using System.Collections.Concurrent;
@@ -39,7 +40,7 @@ while (true)
         if (a.Length > 0 && a[0] == "quit") break;
         try
         {
-            switch (a.Length > 0 ? a[0] : "")
+            switch (a.Length > 0 && !a[0].StartsWith("#") ? a[0] : "")
             {
                 case "":
                     break;
@@ -64,6 +65,9 @@ while (true)
                 case "esc":
                     Input.SetKey(KeyCode.Escape, true);
                     release = () => Input.SetKey(KeyCode.Escape, false);
+                    break;
+                case "pause":
+                    EngineLoop.SetPaused(a[1] == "1");
                     break;
                 case "screen":
                     System.Console.Write(EngineLoop.DescribeScreen());

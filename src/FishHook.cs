@@ -30,7 +30,7 @@ public class FishHook : MonoBehaviour
     [SerializeField] private float m_flySpeed = 12f;
     [SerializeField] private float m_flyHeight = 3f;
     [SerializeField] private float m_fallSpeed = 8f;
-    [SerializeField] private float m_sinkSpeed = 1.5f;
+    [SerializeField] private float m_sinkSpeed = 1f;
     [SerializeField] private float m_maxDepth = 15f;
     [SerializeField] private float m_hookingDistance = 0.5f;
 
@@ -46,6 +46,7 @@ public class FishHook : MonoBehaviour
     private float m_flyTime;
     private Action m_flyCompleteCallback;
 
+    private bool m_isReeled;
     private bool m_isHide;
     private Coroutine m_coHide;
 
@@ -108,12 +109,14 @@ public class FishHook : MonoBehaviour
     }
 
     /// <summary>
-    /// In the water the hook falls to the surface, then sinks slowly down to its deepest point.
+    /// In the water the hook falls to the surface, then sinks slowly down to its deepest point,
+    /// unless the line held it by reeling since the last step.
     /// </summary>
     public void fixedUpdate()
     {
-        if ((eState)m_stateFunc.curType != eState.Reeling)
+        if ((eState)m_stateFunc.curType != eState.Reeling || m_isReeled)
         {
+            m_isReeled = false;
             return;
         }
 
@@ -173,6 +176,7 @@ public class FishHook : MonoBehaviour
 
     public void reeling(float speed)
     {
+        m_isReeled = true;
         transform.position = Vector3.MoveTowards(transform.position, m_rodEnd.position, speed * Time.deltaTime);
     }
 
@@ -182,6 +186,7 @@ public class FishHook : MonoBehaviour
     public void hooking()
     {
         transform.position = Vector3.MoveTowards(transform.position, m_rodEnd.position, m_hookingDistance);
+        m_isReeled = true;
     }
 
     /// <summary>

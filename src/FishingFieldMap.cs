@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using NLib;
 
@@ -11,7 +12,7 @@ public class FishingFieldMap : FieldMap
     [SerializeField] private float m_startX = 6f;
     [SerializeField] private float m_castReachX = 15f;
     [SerializeField] private float m_depthBySize = 3f;
-    [SerializeField] private int m_countPerFish = 2;
+    [SerializeField] private int m_countPerFish = 3;
 
     private FishHook m_hook;
     private int m_lastUid;
@@ -22,19 +23,25 @@ public class FishingFieldMap : FieldMap
         m_hook = MonoSingleton<GameSceneManager>.instance.getCurrentScene<PlayScene>().fishingMgr.player.fishHook;
 
         var gameTableManager = NonMonoSingleton<GameTableManager>.instance;
+        var rows = new List<FishRow>();
         gameTableManager.getTable<FishTable>(eTable.Fish).forEach<FishRow>((id, row) =>
         {
             // Boss fish come only through a summon.
-            if (row.active == false || row.fishType == eFishType.Boss || row.habitatMapIds.Contains(mapId) == false)
+            if (row.active && row.fishType != eFishType.Boss && row.habitatMapIds.Contains(mapId))
             {
-                return;
-            }
-
-            for (int i = 0; i < m_countPerFish; ++i)
-            {
-                addFish(row).setStateCase(Fish.eState.Patrol);
+                for (int i = 0; i < m_countPerFish; ++i)
+                {
+                    rows.Add(row);
+                }
             }
         });
+
+        // The fish are spread evenly over the field in table order, the first rows nearest the port.
+        Rect area = getFieldArea();
+        for (int i = 0; i < rows.Count; ++i)
+        {
+            addFish(rows[i], area.xMin + (i + 0.5f) * area.width / rows.Count).setStateCase(Fish.eState.Patrol);
+        }
 
         var userSummon = NonMonoSingleton<User>.instance.userSummon;
         gameTableManager.getTable<SummonTable>(eTable.Summon).forEach<SummonRow>((id, row) =>
@@ -44,7 +51,7 @@ public class FishingFieldMap : FieldMap
                 return;
             }
 
-            Fish fish = addFish(gameTableManager.getRow<FishRow>(eTable.Fish, row.summonFishId));
+            Fish fish = addFish(gameTableManager.getRow<FishRow>(eTable.Fish, row.summonFishId), Random.Range(area.xMin, area.xMax));
             fish.summonTableId = row.id;
             // A summon still running from before the scene was loaded keeps its fish out.
             bool isSummoned = userSummon.isCurSummoned && userSummon.curSummonedId == row.id;
@@ -64,15 +71,14 @@ public class FishingFieldMap : FieldMap
     }
 
     /// <summary>
-    /// Each fish gets a spot of its own, an anchor it goes back under when it respawns; its size
-    /// sets its depth band.
+    /// Each fish gets a spot of its own at x, an anchor it goes back under when it respawns; its
+    /// size sets its depth band.
     /// </summary>
-    private Fish addFish(FishRow row)
+    private Fish addFish(FishRow row, float x)
     {
-        Rect area = getFieldArea();
         var anchor = new GameObject("FishSpot").transform;
         anchor.SetParent(transform);
-        anchor.position = new Vector3(Random.Range(area.xMin, area.xMax), -Random.Range(m_depthBySize * ((int)row.eSizeType - 1) + 1f, m_depthBySize * (int)row.eSizeType + 1f), 0f);
+        anchor.position = new Vector3(x, -Random.Range(m_depthBySize * ((int)row.eSizeType - 1) + 1f, m_depthBySize * (int)row.eSizeType + 1f), 0f);
 
         Fish fish = MonoSingleton<ResourceManager>.instance.instantiate<Fish>(getFishPath(row.id), anchor);
         fish.uid = ++m_lastUid;

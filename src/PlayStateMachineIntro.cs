@@ -2,7 +2,7 @@ using NLib;
 
 /// <summary>
 /// The first time, shows the cartoon, whose end enters Intro again; then shows the play UI, starts
-/// fishing and the first tutorials.
+/// fishing and the tutorials not done yet.
 /// </summary>
 public class PlayStateMachineIntro : PlayStateMachineCase
 {
@@ -26,6 +26,21 @@ public class PlayStateMachineIntro : PlayStateMachineCase
 
         m_playScene.fishingMgr.setStateCase(FishingStateMachine.eCase.Idle);
 
-        NonMonoSingleton<TutorialManager>.instance.runTutorial((int)eTutorial.ST);
+        // A chain left half done goes on from its first step not done; the reeling chain starts
+        // only at a reeling.
+        runTutorialChain((int)eTutorial.ST);
+        if (NonMonoSingleton<User>.instance.userTutorial.isCompleted((int)eTutorial.RE))
+        {
+            runTutorialChain((int)eTutorial.RE);
+        }
+    }
+
+    private void runTutorialChain(int tableId)
+    {
+        while (tableId != 0 && NonMonoSingleton<User>.instance.userTutorial.isCompleted(tableId))
+        {
+            tableId = NonMonoSingleton<GameTableManager>.instance.getRow<TutorialRow>((int)GameTableManager.eType.Tutorial, tableId).nextId;
+        }
+        NonMonoSingleton<TutorialManager>.instance.runTutorial(tableId);
     }
 }

@@ -1,9 +1,10 @@
 /// <summary>
-/// Tutorial table ids that start and end the first tutorial chains (ST runs when fishing first
-/// starts; EN, its last step, opens the whole play UI).
+/// Tutorial table ids that start chains of steps: ST when fishing first starts, RE at the first
+/// reeling; EN, the last step, opens the whole play UI.
 /// </summary>
 public enum eTutorial
 {
     ST = 1,
+    RE = 200,
     EN = 300,
 }

@@ -1,17 +1,26 @@
-// Stand-in for Unity's engine (UnityEngine.Events): UnityAction and UnityEvent, a list of listeners to invoke.
+// Stand-in for Unity's engine (UnityEngine.Events): UnityEvent with the persistent calls a view gives it ("Type.method").
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     [Serializable]
     public class UnityEvent
     {
-        [NonSerialized] readonly List<UnityAction> m_listeners = new List<UnityAction>();
+        [SerializeField] internal List<PersistentCall> m_persistentCalls = new List<PersistentCall>();
 
-        public void AddListener(UnityAction call) { m_listeners.Add(call); }
-        public void Invoke() { foreach (var l in m_listeners.ToArray()) l(); }
+        public void Invoke()
+        {
+            foreach (var call in m_persistentCalls.ToArray())
+                call.target.GetType().GetMethod(call.methodName, Type.EmptyTypes).Invoke(call.target, null);
+        }
+    }
+
+    /// <summary>A parameterless method on a component of the prefab, as the inspector sets it.</summary>
+    [Serializable]
+    public class PersistentCall
+    {
+        public Component target;
+        public string methodName;
     }
 }

@@ -57,12 +57,16 @@ namespace UnityEngine
                     case "components":
                         foreach (var extra in prop.Value) fill(go.AddComponent(findType((string)extra)), null, go, way);
                         break;
+                    case "children":
+                        foreach (JObject child in prop.Value)
+                            build(child["type"] != null ? findType((string)child["type"]) : null, child, (string)child["name"], way).transform.attachDetached(go.transform);
+                        break;
                 }
             }
             return go;
         }
 
-        static readonly string[] objectKeys = { "type", "name", "active", "tag", "position", "components" };
+        static readonly string[] objectKeys = { "type", "name", "active", "tag", "position", "components", "children" };
 
         /// <summary>Gives a component (or a serializable object) its view values and blank parts.</summary>
         static void fill(object target, JObject view, GameObject owner, List<Type> way)
@@ -176,6 +180,13 @@ namespace UnityEngine
                 var child = build(childType, jo, name, way);
                 child.transform.attachDetached(owner.transform);
                 return pick(child, t);
+            }
+            if (typeof(Events.UnityEvent).IsAssignableFrom(t) && token is JArray calls)
+            {
+                var e = (Events.UnityEvent)Activator.CreateInstance(t);
+                foreach (var call in calls.Select(c => ((string)c).Split('.')))
+                    e.m_persistentCalls.Add(new Events.PersistentCall { target = owner.GetComponent(findType(call[0])), methodName = call[1] });
+                return e;
             }
             var elem = t.IsArray ? t.GetElementType() : listElement(t);
             if (elem != null && token is JArray arr)
