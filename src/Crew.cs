@@ -41,7 +41,7 @@ public class Crew : MonoBehaviour
     public void setCrew(int id)
     {
         var row = NonMonoSingleton<GameTableManager>.instance.getRow<CrewRow>(eTable.Crew, id);
-        //TMP m_spine.Skeleton.SetSkin(row.spriteName);
+        m_spine.Skeleton.SetSkin(row.spriteName);
         setAni(eCrewAni.Idle);
     }
 

@@ -18,7 +18,13 @@ namespace DG.Tweening
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.to(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration);
+            // The shortest way round on each axis, as DOTween's default rotate mode turns.
+            Vector3 start = Vector3.zero, delta = Vector3.zero;
+            return new Tweener(target, duration, () =>
+            {
+                start = target.localEulerAngles;
+                delta = new Vector3(Mathf.DeltaAngle(start.x, endValue.x), Mathf.DeltaAngle(start.y, endValue.y), Mathf.DeltaAngle(start.z, endValue.z));
+            }, t => target.localEulerAngles = start + delta * t);
         }
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)

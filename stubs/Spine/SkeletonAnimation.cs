@@ -21,6 +21,7 @@ namespace Spine
         private readonly Dictionary<string, Bone> m_bones = new Dictionary<string, Bone>();
 
         public float a = 1f;
+        public string skinName;
         public float width = 1f;
         public float height = 1f;
 
@@ -34,6 +35,11 @@ namespace Spine
                 m_bones.Add(boneName, bone);
             }
             return bone;
+        }
+
+        public void SetSkin(string skinName)
+        {
+            this.skinName = skinName;
         }
 
         public void GetBounds(out float x, out float y, out float width, out float height, ref float[] vertexBuffer)
