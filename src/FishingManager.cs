@@ -84,7 +84,6 @@ public class FishingManager : MonoBehaviour
 
         m_player.update();
         m_stateMachine.update();
-        if (Time.frameCount % 15 == 0) Console.trace("TMPDBG st={0} player={1} hook={2} dist={3} bait={4} hanged={5}", getCurStateCase(), m_player.position, m_player.fishHook.position, m_player.fishHook.distance, User.instance.userStatus.curBaitHp, m_player.fishHook.hangedFish);
 
         // The area title changes as the boat crosses the port's edge.
         bool isInPort = m_portAreaTrigger.bounds.Intersects(m_player.boat.bounds);

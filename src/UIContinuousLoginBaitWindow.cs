@@ -28,4 +28,15 @@ public class UIContinuousLoginBaitWindow : UIGameWindow {
 		// The reward makes grade 1 the default bait size (see UserStatus.calculate).
 		m_textReward.setText( eStringGrade.get( 1 ) );
 	}
+
+	/// <summary>
+	/// However it closes, the login counts on the play info gauge; day 0 (the window's first showing,
+	/// after the first reserve) always does, as the idle state counts only from day 1.
+	/// </summary>
+	override protected void Dispose( bool disposing ) {
+		if( disposing ) {
+			MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>().uiPlayTop.uiPlayInfo.fillLoginGauge( null );
+			base.Dispose( disposing );
+		}
+	}
 }
