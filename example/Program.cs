@@ -2,6 +2,7 @@
 // commands on stdin, one a frame (a line starting with # is a comment):
 //   run SECONDS                 let the game run that long before the next command
 //   call TYPE.METHOD [ARG...]   call a UI event handler on the active component of that type
+//                               (TYPE#N: the Nth of several, from 0 in hierarchy order; else the last)
 //   down TYPE X / up TYPE X     pointer down/up on a touch panel of that type at screen x
 //   tap X Y                     a tap (touch and mouse) at a screen point
 //   esc                         the Escape (back) key
@@ -99,14 +100,16 @@ class EventDispatcher : MonoBehaviour
 {
     static Action s_pending;
 
-    /// <summary>Finds the active component of that type under the UI canvas (the topmost of several) and calls the method with the arguments.</summary>
+    /// <summary>Finds the active component of that type under the UI canvas (the topmost of several, or TYPE#N the Nth from the top of the hierarchy) and calls the method with the arguments.</summary>
     public static void send(string typeName, string methodName, string[] args)
     {
         s_pending = () =>
         {
             try
             {
-                var target = MonoSingleton<GameUIManager>.instance.getCanvas().GetComponentsInChildren<MonoBehaviour>().Last(b => b.GetType().Name == typeName);
+                var type = typeName.Split('#');
+                var all = MonoSingleton<GameUIManager>.instance.getCanvas().GetComponentsInChildren<MonoBehaviour>().Where(b => b.GetType().Name == type[0]).ToList();
+                var target = type.Length > 1 ? all[int.Parse(type[1])] : all.Last();
                 var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     .First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
                 method.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray());

@@ -35,7 +35,7 @@ public class UIToastWindow : UIGameWindow {
 	}
 
 	private IEnumerator coClose( float delay ) {
-		yield return new WaitForSeconds( delay );
+		yield return new WaitForSecondsRealtime( delay );
 		onClose();
 	}
 
