@@ -16,11 +16,8 @@ namespace CrossApp.UGUI
     {
         public Action<CrossApp.Log, string> onLog;
 
-        public int requestCount { get; private set; }
-
         public void RequestAppData()
         {
-            ++requestCount;
             System.Console.WriteLine("[CrossApp] request app data");
             if (onLog != null)
                 onLog(CrossApp.Log.RequestAppData, "no apps");

@@ -77,12 +77,6 @@ namespace Spine
             m_tracks[trackIndex] = entry;
             return entry;
         }
-
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            TrackEntry entry;
-            return m_tracks.TryGetValue(trackIndex, out entry) ? entry : null;
-        }
     }
 }
 
@@ -94,10 +88,8 @@ namespace Spine.Unity
         private readonly Spine.AnimationState m_state = new Spine.AnimationState();
 
         public bool loop;
-        public string AnimationName;
 
         public Spine.Skeleton Skeleton { get { return m_skeleton; } }
         public Spine.AnimationState state { get { return m_state; } }
-        public Spine.AnimationState AnimationState { get { return m_state; } }
     }
 }
