@@ -53,6 +53,8 @@ public class GameSceneManager : MonoSingleton<GameSceneManager>
         {
             Destroy(m_curScene.gameObject);
             Destroy(m_curUIScene.gameObject);
+            // The new scene's camera is not blurred: time stopped under the old one's windows runs again.
+            Time.timeScale = 1f;
         }
 
         string name = scene.ToString() + "Scene";

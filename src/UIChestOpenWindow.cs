@@ -33,13 +33,13 @@ public class UIChestOpenWindow : UIGameWindow {
 	}
 
 	/// <summary>
-	/// The chest stays shut for 0.5s, bursts open, and the window closes 1s later.
+	/// The chest stays shut for 0.5s, bursts open, and the window closes 1s later, in real time: a window below may have stopped the game's time.
 	/// </summary>
 	private IEnumerator coOpen( System.Action closeCallback ) {
-		yield return new WaitForSeconds( 0.5f );
+		yield return new WaitForSecondsRealtime( 0.5f );
 		m_objOpenEffect.SetActive( true );
 
-		yield return new WaitForSeconds( 1.0f );
+		yield return new WaitForSecondsRealtime( 1.0f );
 		onClose( closeCallback );
 	}
 }

@@ -24,14 +24,17 @@ namespace Game.Tests
             return saveFile;
         }
 
-        /// <summary>A new player past the cartoon and the tutorials (skipped as the skip button does), fishing in the Play scene.</summary>
+        /// <summary>A new player past the cartoon and the tutorials (skipped with the skip button and its confirmation), fishing in the Play scene.</summary>
         public static string startPlayer()
         {
             string saveFile = start();
             run(1);
             ui<UICartoon>().onSkip();
             Assert.True(until(() => TutorialManager.instance.isRunning, 10), "no tutorial after the cartoon");
-            TutorialManager.instance.skipAll();
+            closeWindows();
+            TutorialManager.instance.current.onSkipAll();
+            run(0.5f);
+            ui<UIImageMessageWindow>().onClickYes();
             run(0.5f);
             Assert.True(until(() => isPlaying() && fishingState() == FishingStateMachine.eCase.Idle, 30), "fishing did not start");
             closeWindows();
