@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using NLib;
 
 /// <summary>
-/// sizeType is the bait size whose fish are listed.
+/// sizeType is the bait grade; the fish it can catch are listed.
 /// </summary>
 public class UIBaitTipWindowCreateData : UIGameWindowCreateData {
 	public eSizeType sizeType;
@@ -27,7 +27,8 @@ public class UIBaitTipWindow : UIGameWindow {
 		m_textGrade.setText( eStringGrade.get( (int)data.sizeType ) );
 
 		var groupCreateData = new UIBaitTipLayoutGroupCreateData();
-		groupCreateData.sizeType = data.sizeType;
+		// A bait catches fish up to one size above its grade (a bigger fish needs the grade of its size - 1).
+		groupCreateData.sizeType = data.sizeType + 1;
 		m_uiBaitTipLayoutGroup.initialize( groupCreateData );
 	}
 
