@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NLib;
-using UnityEngine;
 
 /// <summary>
 /// Pools prefabs by name: a Resources path (ePool), or the bare name of a layout group's item prefab,
@@ -34,8 +33,7 @@ public class GamePoolManager : MonoSingleton<GamePoolManager>
 
         if (null == item)
         {
-            var prefab = Resources.Load<GameObject>(name.Contains("/") ? name : ItemFolder + name);
-            item = null != prefab ? Instantiate(prefab).GetComponent<T>() : null;
+            item = MonoSingleton<ResourceManager>.instance.instantiate<T>(name.Contains("/") ? name : ItemFolder + name, null);
             if (null == item)
             {
                 return null;

@@ -58,8 +58,8 @@ public class GameSceneManager : MonoSingleton<GameSceneManager>
         }
 
         string name = scene.ToString() + "Scene";
-        var uiScene = Instantiate(Resources.Load<GameObject>("Scene/UI" + name), MonoSingleton<GameUIManager>.instance.getCanvas().transform).GetComponent<UIScene>();
-        var gameScene = Instantiate(Resources.Load<GameObject>("Scene/" + name)).GetComponent<GameScene>();
+        var uiScene = MonoSingleton<ResourceManager>.instance.instantiate<UIScene>("Scene/UI" + name, MonoSingleton<GameUIManager>.instance.getCanvas().transform);
+        var gameScene = MonoSingleton<ResourceManager>.instance.instantiate<GameScene>("Scene/" + name, null);
 
         m_curSceneType = scene;
         m_curScene = gameScene;

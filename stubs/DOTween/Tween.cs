@@ -185,20 +185,9 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return to(null, getter, setter, endValue, duration);
-        }
-
         internal static Tweener to(object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             float start = 0f;
-            return new Tweener(target, duration, () => start = getter(), t => setter(start + (endValue - start) * t));
-        }
-
-        internal static Tweener to(object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-        {
-            Vector3 start = Vector3.zero;
             return new Tweener(target, duration, () => start = getter(), t => setter(start + (endValue - start) * t));
         }
 

@@ -18,7 +18,6 @@ namespace NLib
                 if (s_instance == null)
                 {
                     var obj = new GameObject(typeof(T).Name);
-                    DontDestroyOnLoad(obj);
                     s_instance = obj.AddComponent<T>();
                 }
                 return s_instance;

@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine): Component and Behaviour, the parts a GameObject holds.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -12,7 +10,6 @@ namespace UnityEngine
         public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
     }
 

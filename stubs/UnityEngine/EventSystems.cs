@@ -19,7 +19,6 @@ namespace UnityEngine.EventSystems
         /// <summary>Set by the host: whether the pointer is on a UI element.</summary>
         public static void SetPointerOverGameObject(bool over) { s_pointerOverUI = over; }
 
-        public bool IsPointerOverGameObject() { return s_pointerOverUI; }
         public bool IsPointerOverGameObject(int pointerId) { return s_pointerOverUI; }
     }
 }

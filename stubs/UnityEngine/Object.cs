@@ -24,17 +24,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Prefab.instantiate(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Prefab.instantiate(original, parent); }
-        public static Object Instantiate(Object original) { return Prefab.instantiate(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Prefab.instantiate(original, parent); }
 
         /// <summary>Destroys at the end of the frame (or once t seconds have passed).</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
             if (obj) EngineLoop.s_destroys.Add(new KeyValuePair<Object, double>(obj, Time.s_time + t));
         }
-
-        // Nothing unloads scenes here (scenes are plain object trees), so every object already outlives a scene change.
-        public static void DontDestroyOnLoad(Object target) { }
 
         public static T FindObjectOfType<T>() where T : Object
         {

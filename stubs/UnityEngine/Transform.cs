@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component
     {
         internal Transform m_parent;
@@ -55,9 +53,9 @@ namespace UnityEngine
 
         static float div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        public void Translate(Vector3 translation)
         {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
+            position += rotation * translation;
         }
 
         public Transform parent { get { return m_parent; } set { SetParent(value, true); } }

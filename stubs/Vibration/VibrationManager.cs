@@ -1,10 +1,6 @@
-// Stand-in for the device's haptic feedback: records and prints each vibration asked for.
-using System.Collections.Generic;
-
+// Stand-in for the device's haptic feedback: prints each vibration asked for.
 public static class VibrationManager
 {
-    public static List<string> triggered { get; } = new List<string>();
-
     public static void triggerSelection() { trigger("Selection"); }
 
     public static void triggerFailure() { trigger("Failure"); }
@@ -15,7 +11,6 @@ public static class VibrationManager
 
     static void trigger(string type)
     {
-        triggered.Add(type);
         System.Console.WriteLine("[Vibration] " + type);
     }
 }
