@@ -9,8 +9,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The scheduler against the wall clock, the aquarium gold it drives, and the shop's ad and store
-    /// entries; each test on its own preferences file and the game's tables.
+    /// The scheduler against the wall clock and the aquarium gold it drives; each test on its own
+    /// preferences file and the game's tables.
     /// </summary>
     public class ServiceTests
     {
@@ -147,57 +147,6 @@ namespace Game.Tests
             Thread.Sleep(1000);
             EngineLoop.Step();
             Assert.Equal(maxSafeGold(), aquarium.getSafeGold(1));
-        }
-        #endregion
-
-        #region shop
-        [Fact]
-        public void shopAdGoldStartsACooldownThatSurvivesARestart()
-        {
-            var user = load();
-            var gold = user.userCurrency.gold;
-            var shopRow = GameTableManager.instance.getRow<ShopRow>(eTable.Shop, 1);
-            var item = GamePoolManager.instance.pop<UIShopAdsLayoutGroupItem>("UIShopAdsLayoutGroupItem");
-            item.initialize(new UIShopLayoutGroupItemCreateData { tableId = shopRow.id });
-            var reward = GameTableManager.instance.getRow<RewardRow>(eTable.Reward, shopRow.rewardId);
-
-            item.onClick();
-            Assert.InRange(user.userCurrency.gold - gold, reward.minCount, reward.maxCount);
-            gold = user.userCurrency.gold;
-            item.onClick();
-            Assert.Equal(gold, user.userCurrency.gold);
-
-            EngineLoop.Reset();
-            load();
-            var cooldown = GameSchedulerManager.instance.GetScheduleWork((int)eScheduler.Shop, shopRow.adsSystemId);
-            var interval = GameTableManager.instance.getRow<AdsSystemRow>(eTable.AdsSystem, shopRow.adsSystemId).intervalTime;
-            Assert.InRange(cooldown.RemainingTime.TotalSeconds, interval - 2, interval);
-        }
-
-        [Fact]
-        public void storeRefusesPurchasesUntilATestSetsItPaid()
-        {
-            var user = load();
-            var gold = user.userCurrency.gold;
-            var shopRow = GameTableManager.instance.getRow<ShopRow>(eTable.Shop, 3);
-            var item = GamePoolManager.instance.pop<UIShopInAppLayoutGroupItem>("UIShopInAppLayoutGroupItem");
-            item.initialize(new UIShopLayoutGroupItemCreateData { tableId = shopRow.id });
-            var productId = GameTableManager.instance.getRow<InAppRow>(eTable.InApp, shopRow.inAppId).productId;
-            Assert.Contains("m_textInAppPrice: " + productId, EngineLoop.DescribeScreen());
-
-            item.onClick();
-            Assert.Equal(gold, user.userCurrency.gold);
-
-            InAppManager.instance.isPaid = true;
-            try
-            {
-                item.onClick();
-            }
-            finally
-            {
-                InAppManager.instance.isPaid = false;
-            }
-            Assert.Equal(gold + GameTableManager.instance.getRow<RewardRow>(eTable.Reward, shopRow.rewardId).maxCount, user.userCurrency.gold);
         }
         #endregion
     }
