@@ -217,18 +217,39 @@ namespace Game.Tests
         public void optionTogglesAreSavedAcrossARestart()
         {
             string save = GameRun.startPlayer();
+            user.userCurrency.decreaseGold(user.userCurrency.gold);
             var options = open<UIOptionWindow>(GameRun.ui<UIPlayTop>().onOpenOptionWindow);
             options.onBgm();
             options.onSE();
             options.onVibration();
-            options.onVibration();
             Assert.Contains("m_textBgm: Off", GameRun.screen());
+            Assert.DoesNotContain("[Vibration]", outputOfAShortfall());
 
             restart(save);
-            Assert.Equal(new[] { false, false, true }, new[] { user.userInfo.isActiveBgm, user.userInfo.isActiveSE, user.userInfo.isActiveVibration });
+            Assert.Equal(new[] { false, false, false }, new[] { user.userInfo.isActiveBgm, user.userInfo.isActiveSE, user.userInfo.isActiveVibration });
             GameRun.run(1);
-            open<UIOptionWindow>(GameRun.ui<UIPlayTop>().onOpenOptionWindow);
+            open<UIOptionWindow>(GameRun.ui<UIPlayTop>().onOpenOptionWindow).onVibration();
             Assert.Contains("m_textSE: Off", GameRun.screen());
+            Assert.Contains("[Vibration] Warning", outputOfAShortfall());
+        }
+
+        /// <summary>What the game prints while a rod upgrade it can't pay for opens the shortfall window.</summary>
+        static string outputOfAShortfall()
+        {
+            GameRun.closeWindows();
+            var log = new System.IO.StringWriter();
+            var stdout = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                open<UIUpgradeWindow>(open<UIBoxMenuWindow>(GameRun.ui<UIPlayBottom>().onOpenBoxMenuWindow).onOpenUpgradeWindow).onUpgradeRod();
+                open<UINotEnoughGoldWindow>(() => { });
+            }
+            finally
+            {
+                System.Console.SetOut(stdout);
+            }
+            return log.ToString();
         }
         #endregion
 

@@ -1,4 +1,8 @@
-// Stand-in for the device's haptic feedback: prints each vibration asked for.
+using NLib;
+
+/// <summary>
+/// The game's vibrations: each reaches the device only while the user's vibration option is on.
+/// </summary>
 public static class VibrationManager
 {
     public static void triggerSelection() { trigger("Selection"); }
@@ -11,6 +15,9 @@ public static class VibrationManager
 
     static void trigger(string type)
     {
-        System.Console.WriteLine("[Vibration] " + type);
+        if (NonMonoSingleton<User>.instance.userInfo.isActiveVibration)
+        {
+            Haptics.trigger(type);
+        }
     }
 }
