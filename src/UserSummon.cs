@@ -95,6 +95,8 @@ public class UserSummon : UserBase
         if (isChanged)
         {
             saveData();
+
+            MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUIRefreshSummonMini());
         }
     }
 

@@ -157,7 +157,7 @@ namespace Game.Tests
             idle();
             Assert.Equal(0, user.userCarry.count);
             Assert.False(user.userInfo.fishingFailed);
-            Assert.True(user.userOptionItem.isEquip(1));
+            Assert.False(user.userOptionItem.isEquip(1));
         }
 
         [Fact]
@@ -167,7 +167,12 @@ namespace Game.Tests
             var row = GameTableManager.instance.getRow<SummonRow>(eTable.Summon, 1);
             var conditions = row.getConditionEnumerator();
             while (conditions.MoveNext())
-                for (int i = 0; i < conditions.Current.count; ++i) user.userSummon.addFish(conditions.Current.fishId);
+                for (int i = 0; i < conditions.Current.count; ++i)
+                {
+                    user.userSummon.addFish(conditions.Current.fishId);
+                    GameRun.run(0.1f);
+                    Assert.Contains("m_textConditionCount: " + (i + 1) + "/" + conditions.Current.count, GameRun.screen());
+                }
             Fish boss = GameRun.playScene.mapMgr.GetComponentsInChildren<Fish>(true).Single(f => f.summonTableId == row.id);
             Assert.False(boss.gameObject.activeSelf);
 
@@ -282,6 +287,15 @@ namespace Game.Tests
             Assert.Contains("m_textFishing: " + StringHelper.get(eString.NeedMoreRodLevel, level), GameRun.screen());
             Assert.Equal(1, user.userInfo.fishingFailedCountByPower);
             Assert.Equal(0, user.userCarry.count);
+
+            // The fish took the bronze hook: the bait stays the default once fishing is idle again, until the ad recovers its grade.
+            Assert.True(GameRun.until(() => GameRun.fishingState() == FishingStateMachine.eCase.Idle, 10), "the hook did not come back");
+            GameRun.run(1);
+            Assert.Equal(user.userStatus.eDefaultBaitSize, user.userStatus.eBaitSize);
+            Assert.False(user.userOptionItem.isEquip(eAbilityType.BaitGrade));
+            GameRun.ui<UIFailedWindow>().onAdsRecovery();
+            GameRun.run(2);
+            Assert.Equal(eSizeType.Small, user.userStatus.eBaitSize);
         }
 
         [Fact]
