@@ -85,13 +85,6 @@ public class UIBookWindow : UIGameWindow {
 	}
 
 	/// <summary>
-	/// The world map is a main window, so it replaces the book.
-	/// </summary>
-	public void onOpenMapWindow() {
-		MonoSingleton<GameUIManager>.instance.openMapWindow( new UIGameWindowCreateData() );
-	}
-
-	/// <summary>
 	/// The window stays in memory, so every list is dropped here and rebuilt on the next open.
 	/// </summary>
 	override protected void Dispose( bool disposing ) {

@@ -1,10 +1,9 @@
-// Stand-in for Unity's event system (UnityEngine.EventSystems): answers whether the pointer is over the UI, from a flag the host sets.
+// Stand-in for Unity's event system (UnityEngine.EventSystems): answers that the pointer is not over the UI.
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
         static EventSystem s_current;
-        static bool s_pointerOverUI;
 
         /// <summary>The one event system; made on first use, as a scene would hold it.</summary>
         public static EventSystem current
@@ -16,9 +15,7 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        /// <summary>Set by the host: whether the pointer is on a UI element.</summary>
-        public static void SetPointerOverGameObject(bool over) { s_pointerOverUI = over; }
-
-        public bool IsPointerOverGameObject(int pointerId) { return s_pointerOverUI; }
+        /// <summary>Nothing is drawn, so no UI element lies under the pointer.</summary>
+        public bool IsPointerOverGameObject(int pointerId) { return false; }
     }
 }
