@@ -151,12 +151,12 @@ namespace Game.Tests
             hold(uiPlay.uiMoveTouchPanel, 900, 30);
             idle();
             fishUntil(1, () => GameRun.ui<UIFailedWindow>() != null);
+            Assert.False(user.userInfo.fishingFailed);
             Assert.Contains("m_textFishing: " + StringHelper.get(eString.NeedBiggerBait, eStringGrade.get((int)eSizeType.Medium - 1)), GameRun.screen());
             Assert.Null(hook.hangedFish);
             Assert.True(GameRun.until(() => GameRun.fishingState() == FishingStateMachine.eCase.Idle, 10), "the hook did not come back");
             idle();
             Assert.Equal(0, user.userCarry.count);
-            Assert.False(user.userInfo.fishingFailed);
             Assert.False(user.userOptionItem.isEquip(1));
         }
 
