@@ -84,6 +84,23 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>What the game prints while the action runs.</summary>
+        public static string printed(Action action)
+        {
+            var log = new StringWriter();
+            var stdout = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                System.Console.SetOut(stdout);
+            }
+            return log.ToString();
+        }
+
         public static string screen()
         {
             return EngineLoop.DescribeScreen() + "windows: " + string.Join(", ", GameUIManager.instance.getWindowNames());

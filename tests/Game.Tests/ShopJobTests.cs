@@ -237,19 +237,11 @@ namespace Game.Tests
         static string outputOfAShortfall()
         {
             GameRun.closeWindows();
-            var log = new System.IO.StringWriter();
-            var stdout = System.Console.Out;
-            System.Console.SetOut(log);
-            try
+            return GameRun.printed(() =>
             {
                 open<UIUpgradeWindow>(open<UIBoxMenuWindow>(GameRun.ui<UIPlayBottom>().onOpenBoxMenuWindow).onOpenUpgradeWindow).onUpgradeRod();
                 open<UINotEnoughGoldWindow>(() => { });
-            }
-            finally
-            {
-                System.Console.SetOut(stdout);
-            }
-            return log.ToString();
+            });
         }
         #endregion
 

@@ -170,10 +170,7 @@ namespace Game.Tests
         {
             GameRun.startPlayer();
             user.userInfo.fishingSuccessCount = 7;
-            var log = new System.IO.StringWriter();
-            var stdout = System.Console.Out;
-            System.Console.SetOut(log);
-            try
+            string log = GameRun.printed(() =>
             {
                 moveAndBackToIdle();
                 opened<UIDailyReserveWindow>().onAcquire();
@@ -181,18 +178,14 @@ namespace Game.Tests
                 GameRun.ui<UIDailyReserveWindow>().onReserve();
                 opened<UIContinuousLoginBaitWindow>().onClose();
                 GameRun.run(3);
-            }
-            finally
-            {
-                System.Console.SetOut(stdout);
-            }
+            });
             if (!SystemHelper.isInternetReachable())
             {
                 Assert.Null(GameRun.ui<UIMoreGameWindow>());
                 return;
             }
             opened<UIMoreGameWindow>();
-            Assert.Contains("[Firebase] event EventCrossApp", log.ToString());
+            Assert.Contains("[Firebase] event EventCrossApp", log);
             Assert.False(user.userInfo.canOpenMoreGameWindow);
             GameRun.closeWindows();
             moveAndBackToIdle();
