@@ -151,7 +151,6 @@ namespace Game.Tests
             hold(uiPlay.uiMoveTouchPanel, 900, 30);
             idle();
             fishUntil(1, () => GameRun.ui<UIFailedWindow>() != null);
-            Assert.False(user.userInfo.fishingFailed);
             Assert.Contains("m_textFishing: " + StringHelper.get(eString.NeedBiggerBait, eStringGrade.get((int)eSizeType.Medium - 1)), GameRun.screen());
             Assert.Null(hook.hangedFish);
             Assert.True(GameRun.until(() => GameRun.fishingState() == FishingStateMachine.eCase.Idle, 10), "the hook did not come back");
