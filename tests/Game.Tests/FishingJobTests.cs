@@ -37,7 +37,8 @@ namespace Game.Tests
         {
             hold(uiPlay.uiPlayBottom.uiPlayFishingButton, 540, power / 1.2f);
             Assert.True(GameRun.until(() => GameRun.fishingState() == FishingStateMachine.eCase.Reeling, 5), "the hook did not land");
-            Assert.True(GameRun.until(() => hook.position.y < 0, 2), "the hook did not sink");
+            // A fish waiting at the surface may take the hook as it lands, before it sinks.
+            Assert.True(GameRun.until(() => hook.position.y < 0 || GameRun.fishingState() != FishingStateMachine.eCase.Reeling, 2), "the hook did not sink");
         }
 
         /// <summary>Casts until the hook brings back what is waited for; an empty hook is reeled in and cast again, as a player does.</summary>
