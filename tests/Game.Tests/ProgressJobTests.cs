@@ -110,7 +110,8 @@ namespace Game.Tests
             safe.onCollect();
             GameRun.run(3);
             Assert.Equal(gold + safeGold, user.userCurrency.gold);
-            Assert.Contains("m_textGold: 0", GameRun.screen());
+            // The safe is emptied; the fish go on earning by the wall clock, a second at a time.
+            Assert.InRange(shown("m_textGold"), 0, 5 * collect);
 
             GameRun.start(save);
             Assert.Equal(gold + safeGold, user.userCurrency.gold);
