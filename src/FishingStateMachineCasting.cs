@@ -21,7 +21,7 @@ public class FishingStateMachineCasting : FishingStateMachineCase {
 		// Pulls the hook back along -x to wind up; the real flight starts in the crew's
 		// castingCallback.
 		m_fishHook.GetComponent<Rigidbody>().AddForceAtPosition(
-			m_fishHook.rigidBodyPosition, new Vector3(-1.0f, 0.0f, 0.0f) * 5200f
+			new Vector3(-1.0f, 0.0f, 0.0f) * 5200f, m_fishHook.rigidBodyPosition
 		);
 		
 		m_fishHook.setStateCase(FishHook.eState.CastingReady);

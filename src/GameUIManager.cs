@@ -234,6 +234,10 @@ public class GameUIManager : UIManager<GameUIManager>
     public void openUpdateMessageWindow (UIMessageWindowCreateData createData)
     {
         UIMessageWindow updateMessageWindow = tryOpenWindow<UIMessageWindow> ("UI/Window/UIUpdateMessageWindow/UIUpdateMessageWindow", createData);
+        if (null == updateMessageWindow)
+        {
+            return;
+        }
 
         GameObject uiLoadingObject = GameObject.FindWithTag ("LoadingCanvas");
         updateMessageWindow.transform.parent = uiLoadingObject.transform;

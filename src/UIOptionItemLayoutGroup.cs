@@ -55,9 +55,9 @@ public class UIOptionItemLayoutGroup : UILayoutGroup
     public UIOptionItemLayoutGroupItem getItemByTableId(eAbilityType type, int tableId)
     {
 
-        // A default enumerator stands for an empty list, so an unknown or Fish type ends the loop
-        // right away and returns null.
-        List<UILayoutGroupItem>.Enumerator enumerator = new List<UILayoutGroupItem>.Enumerator() ;
+        // An empty list's enumerator, so an unknown or Fish type ends the loop right away and
+        // returns null.
+        List<UILayoutGroupItem>.Enumerator enumerator = new List<UILayoutGroupItem>().GetEnumerator();
         if (type == eAbilityType.BaitGuard)
         {
             enumerator = m_uiBaitGuardLayoutGroup.getEnumerator();

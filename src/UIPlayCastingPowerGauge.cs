@@ -103,6 +103,8 @@ public class UIPlayCastingPowerGauge : MonoBehaviour
     private void reset()
     {
         m_imgGauge.fillAmount = 0.0f;
+        m_canvasGroup.DOKill();
+        m_canvasGroup.alpha = 1.0f;
     }
     #endregion
 }

@@ -63,6 +63,8 @@ namespace Game.Tests
 
             var shop = open<UIShopWindow>(GameRun.ui<UIPlayBottom>().onOpenShopWindow);
             shop.uiOptionItemLayoutGroup.getItemByTableId(eAbilityType.BaitGuard, 1).onBuy();
+            // The shop lists no Fish items, so there is no row for one.
+            Assert.Null(shop.uiOptionItemLayoutGroup.getItemByTableId(eAbilityType.Fish, 5));
             shop.onTabBoat();
             var boat = shop.uiBoatLayoutGroup.GetComponentsInChildren<UIBoatLayoutGroupItem>()[1];
             boat.onBuy();
