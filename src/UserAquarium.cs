@@ -96,6 +96,11 @@ public class UserAquarium : UserBase
     public long getExpectedSafeGold(int tableId,DateTime expectedTime)
     {
         Int64 value = NonMonoSingleton<User>.instance.userAquarium.getSafeGold(tableId);
+        Aquarium aquarium;
+        if (false == m_aquariums.TryGetValue(tableId, out aquarium))
+        {
+            return value;
+        }
 
         var collectScheduler = MonoSingleton<GameSchedulerManager>.instance.GetScheduler(DataHelper.eSchedulerType.FishCollectFinalSchedule);
         var enumerator = collectScheduler.GetScheduleEnumerator();
@@ -106,9 +111,14 @@ public class UserAquarium : UserBase
             // twice.
             if (work.Value.IsEnd) continue; // ignore finished (wait remove)
 
+            // Each of this aquarium's fish earns its collect a second; its works are keyed by its uid.
+            var slot = aquarium.slots.Values.FirstOrDefault(s => s.uid == work.Key && 0 < s.fishId);
+            if (null == slot) continue;
+            var collect = NonMonoSingleton<GameTableManager>.instance.getRow<FishRow>(eTable.Fish, slot.fishId).collect;
+
             if(0 < work.Value.CalcSyncWork(expectedTime))
             {
-                 value = value + (int)work.Value.RemainingTime.TotalSeconds;
+                 value = value + collect * (int)work.Value.RemainingTime.TotalSeconds;
 
             }
             else
@@ -117,12 +127,12 @@ public class UserAquarium : UserBase
                 var elapsedTime = work.Value.ElapsedTime;
 
                 var reachDate = startDate + elapsedTime;
-                value = value + (int)(expectedTime - reachDate).TotalSeconds;
+                value = value + collect * (int)(expectedTime - reachDate).TotalSeconds;
             }
 
 
         }
-        return value;
+        return Math.Min(value, aquarium.maxSafeGold);
     }
 
     /// <summary>
@@ -475,7 +485,7 @@ public class UserAquarium : UserBase
                                                                                                                             DataHelper.eSchedulerType.FishCollectFinalSchedule,uid);
                                                                         if(null != reachedScheduleWork)
                                                                         {
-                                                                            increaseSafeGold(eAquariumTableType.DefaultAquarium, fishRow.collect * result);
+                                                                            increaseSafeGold(tableId, fishRow.collect * result);
                                                                             NLib.Console.trace("fishId : {0}, fishUID {1}, CollectGold : {2}",fishId,uid, fishRow.collect * result);
                                                                         }
                                                                         // Fishing finished
@@ -643,7 +653,7 @@ public class UserAquarium : UserBase
 
                 // Only slots 1 to emptySlotCount are acquired, so slot ids are taken to start at 1
                 // and run without gaps.
-                var emptySlotCount = serverSlotCount < clientSlotCount ? clientSlotCount - serverSlotCount : clientSlotCount;
+                var emptySlotCount = serverSlotCount < clientSlotCount ? serverSlotCount : clientSlotCount;
 
                 // Reversed so that taking from the end hands out the saved fish in their saved
                 // order, one per slot.

@@ -100,6 +100,8 @@ namespace Game.Tests
             int collect = GameTableManager.instance.getRow<FishRow>(eTable.Fish, 3).collect;
             long earned = shown("m_textGold");
             Assert.InRange(earned, 60 * collect, 65 * collect);
+            // In half a minute the fish will have earned its collect for each second.
+            Assert.Equal(user.userAquarium.getSafeGold(1) + 30 * collect, user.userAquarium.getExpectedSafeGold(1, DateTime.Now.AddSeconds(30)));
 
             System.Threading.Thread.Sleep(1100);
             GameRun.run(1.1f);
