@@ -141,7 +141,7 @@ public class Player : MonoBehaviour {
 			// the one shown.
 			if (mapMoveEndPosX < this.transform.position.x) {
 				MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUIPopDontMoveTriggerTextEffect(StringHelper.get(eString.NoMoreMove)));
-				XPos = Mathf.Clamp(this.transform.position.x, minX, mapMoveEndPosX);
+				XPos = Mathf.Clamp(this.transform.position.x, minX, Mathf.Min(mapMoveEndPosX, boatMoveEndPosX));
 			} else if (boatMoveEndPosX < this.transform.position.x) {
 				MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUIPopDontMoveTriggerTextEffect(StringHelper.get(eString.NoMoreBoatMove)));
 				XPos = Mathf.Clamp(this.transform.position.x, minX, boatMoveEndPosX);

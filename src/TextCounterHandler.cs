@@ -82,6 +82,7 @@ public class TextCounterHandler : IDisposable
 
     public void Dispose()
     {
+        stop();
         m_coroutine = null;
         m_sumDelta = 0;
         m_listeners.Clear();

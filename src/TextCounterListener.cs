@@ -18,6 +18,11 @@ public abstract class TextCounterListener : MonoBehaviour
         MonoSingleton<TextCounterManager>.instance.addListener(this);
     }
 
+    private void OnDestroy()
+    {
+        MonoSingleton<TextCounterManager>.instance.removeListener(this);
+    }
+
     public virtual void setCount(float count)
     {
         m_text.setText(count.ToString());

@@ -138,9 +138,8 @@ public class UIAquariumFishLayoutGroupItem : UILayoutGroupItem
 
     public override void refresh()
     {
-        // Reads m_aquariumSlot.uid before the null check below, so the slot must be set whenever
-        // refresh runs.
-        m_scheduleWork = MonoSingleton<GameSchedulerManager>.instance.GetScheduleWork (eScheduleWorkGroup.AQUARIUM, m_aquariumSlot.uid);
+        // A sold item's cleared slot reads as uid 0, which no work has.
+        m_scheduleWork = MonoSingleton<GameSchedulerManager>.instance.GetScheduleWork (eScheduleWorkGroup.AQUARIUM, null != m_aquariumSlot ? m_aquariumSlot.uid : 0);
 
         if (null == m_scheduleWork)
         {

@@ -101,7 +101,7 @@ public class UIPlayChestNotificatorItem : UILayoutGroupItem
     private IEnumerator coGainEffect(Vector3 pos)
     {
         // The item stays invisible until the flying chest effect lands on it, then the callback
-        // restores alpha and particles.
+        // restores alpha, and the particles where the chest can be clicked.
         m_canvsGroup.alpha = 0;
         m_objParticle.SetActive(false);
 
@@ -112,7 +112,7 @@ public class UIPlayChestNotificatorItem : UILayoutGroupItem
         UIChestGainEvent.create(pos, m_closeIcon.transform.position, this.tableId, 1, () =>
         {
             m_canvsGroup.alpha = 1;
-            m_objParticle.SetActive(true);
+            m_objParticle.SetActive(m_button.interactable);
         });
     }
 

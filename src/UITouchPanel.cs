@@ -30,7 +30,7 @@ public class UITouchPanel : UIPanel
         Console.trace("PointerDown : " + m_isPointerDown);
 
         // Clears the one-frame down flag on the next frame; isPointerDowned stays set.
-        StartCoroutine(coPointerDowned());
+        StartCoroutine("coPointerDowned");
     }
 
     IEnumerator coPointerDowned()

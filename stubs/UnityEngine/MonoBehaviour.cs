@@ -9,6 +9,9 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.startCoroutine(this, routine); }
 
+        /// <summary>Starts this behaviour's iterator method of that name; only such a coroutine stops by name in Unity.</summary>
+        public void StartCoroutine(string methodName) { EngineLoop.call(this, methodName); }
+
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stop(); }
 
         /// <summary>Stops the coroutines of this behaviour whose iterator method has this name.</summary>
