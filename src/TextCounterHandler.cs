@@ -68,7 +68,7 @@ public class TextCounterHandler : IDisposable
 
             for(int i = 0; i<m_listeners.Count; i++)
             {
-                // Destroyed listeners that were never removed are skipped here.
+                // A destroyed listener still in the list is skipped here.
                 if (m_listeners[i] != null)
                 {
                     m_listeners[i].setCount(curedCount);
