@@ -103,11 +103,11 @@ public class FishingStateMachineIdle : FishingStateMachineCase {
 		}
 
 		// Zero or less means no fish is waiting to be announced.
-		int summonableFish = User.instance.userSummon.dequeueCompleteFish();
+		int summonableFishId = User.instance.userSummon.dequeueCompleteFish();
 		
-		if (0 < summonableFish)
+		if (0 < summonableFishId)
 		{
-			FishRow summonableFishRow = GameTableManager.instance.getRow<FishRow>( 1, summonableFish );
+			FishRow summonableFishRow = GameTableManager.instance.getRow<FishRow>( eTable.Fish, summonableFishId );
 			MonoSingleton<GameUIManager>.instance.openToastWindow(StringHelper.get(eString.MsgSummonConditionDone, StringHelper.get(summonableFishRow.nameId)));
 			MonoSingleton<SoundManager>.instance.play(eResource.SeDiscovery);
 			MonoSingleton<GameMsgManager>.instance.addMsg( new MsgUIRefreshBookMarker() );
@@ -120,9 +120,9 @@ public class FishingStateMachineIdle : FishingStateMachineCase {
 		
 		// Every active map whose unlock fish is in the catalog is acquired here, one toast per
 		// map.
-		var eMap = GameTableManager.instance.getTable<MapTable>( 2 ).getEnumerator();
-		while ( eMap.MoveNext() ) {
-			MapRow mapRow = eMap.Current.Value as MapRow;
+		var mapEnumerator = GameTableManager.instance.getTable<MapTable>( eTable.Map ).getEnumerator();
+		while ( mapEnumerator.MoveNext() ) {
+			MapRow mapRow = mapEnumerator.Current.Value as MapRow;
 			if ( !mapRow.active ) {
 				continue;
 			}
@@ -148,7 +148,7 @@ public class FishingStateMachineIdle : FishingStateMachineCase {
 		// entered only after the observe window's callback.
 		if ( User.instance.userMap.isAcquired( User.instance.userMap.curMapId ) ) {
 			if ( !User.instance.userMap.isEntry( User.instance.userMap.curMapId ) ) {
-				MapRow mapRow = GameTableManager.instance.getRow<MapRow>( 2, User.instance.userMap.curMapId );
+				MapRow mapRow = GameTableManager.instance.getRow<MapRow>( eTable.Map, User.instance.userMap.curMapId );
 				MonoSingleton<GameUIManager>.instance.openToastWindow(StringHelper.get(eString.MsgEntryNewMap, StringHelper.get(mapRow.mapNameId)), () =>
 				{
 					MonoSingleton<GameUIManager>.instance.openObserveMapWindow( () =>
