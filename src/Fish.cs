@@ -811,8 +811,7 @@ public class Fish : GameBasePool
 
         // The rect starts at the transform position, and only its size comes from the skeleton.
         // The box collider uses only the size.
-        var rect = new Rect(m_cachedTransform.position.x, m_cachedTransform.position.y, width, height);
-        return rect;
+        return new Rect(m_cachedTransform.position.x, m_cachedTransform.position.y, width, height);
     }
 
     public Vector3 getHeadPosition()
@@ -827,15 +826,15 @@ public class Fish : GameBasePool
         // rotated past 90 degrees.
         if (m_cachedTransform.right.x < -0.2f)
         {
-            var euler = m_root.localScale;
-            euler.y = -1f;
-            m_root.localScale = euler;
+            var scale = m_root.localScale;
+            scale.y = -1f;
+            m_root.localScale = scale;
         }
         else if (0.2f < m_cachedTransform.right.x)
         {
-            var euler = m_root.localScale;
-            euler.y = 1;
-            m_root.localScale = euler;
+            var scale = m_root.localScale;
+            scale.y = 1;
+            m_root.localScale = scale;
         }
     }
 
