@@ -127,7 +127,7 @@ public class DataSerializer : IDisposable
 
                 // Going through setData writes the decoded value straight back to preferences, so
                 // each read also re-saves the key.
-                setData<T, R>(key, convertToObj as R);
+                setData<T, R>(key, convertToObj);
             }
         }
         catch (Exception e)
