@@ -37,29 +37,29 @@ while (true)
     release = null;
     if (frame >= waitUntil && lines.TryTake(out var command))
     {
-        var a = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length > 0 && a[0] == "quit") break;
+        var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length > 0 && words[0] == "quit") break;
         try
         {
-            switch (a.Length > 0 && !a[0].StartsWith("#") ? a[0] : "")
+            switch (words.Length > 0 && !words[0].StartsWith("#") ? words[0] : "")
             {
                 case "":
                     break;
                 case "run":
-                    waitUntil = frame + (long)(float.Parse(a[1]) / EngineLoop.frameStep);
+                    waitUntil = frame + (long)(float.Parse(words[1]) / EngineLoop.frameStep);
                     break;
                 case "call":
-                    var dot = a[1].LastIndexOf('.');
-                    EventDispatcher.send(a[1].Substring(0, dot), a[1].Substring(dot + 1), a.Skip(2).ToArray());
+                    var dot = words[1].LastIndexOf('.');
+                    EventDispatcher.send(words[1].Substring(0, dot), words[1].Substring(dot + 1), words.Skip(2).ToArray());
                     break;
                 case "down":
                 case "up":
-                    Input.SetMousePosition(new Vector3(float.Parse(a[2]), Screen.height * 0.5f, 0f));
-                    Input.SetMouseButton(0, a[0] == "down");
-                    EventDispatcher.send(a[1], a[0] == "down" ? "onPointerDown" : "onPointerUp", new string[0]);
+                    Input.SetMousePosition(new Vector3(float.Parse(words[2]), Screen.height * 0.5f, 0f));
+                    Input.SetMouseButton(0, words[0] == "down");
+                    EventDispatcher.send(words[1], words[0] == "down" ? "onPointerDown" : "onPointerUp", new string[0]);
                     break;
                 case "tap":
-                    Input.SetMousePosition(new Vector3(float.Parse(a[1]), float.Parse(a[2]), 0f));
+                    Input.SetMousePosition(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f));
                     Input.SetMouseButton(0, true);
                     release = () => Input.SetMouseButton(0, false);
                     break;
@@ -68,7 +68,7 @@ while (true)
                     release = () => Input.SetKey(KeyCode.Escape, false);
                     break;
                 case "pause":
-                    EngineLoop.SetPaused(a[1] == "1");
+                    EngineLoop.SetPaused(words[1] == "1");
                     break;
                 case "screen":
                     System.Console.Write(EngineLoop.DescribeScreen());
@@ -107,9 +107,9 @@ class EventDispatcher : MonoBehaviour
         {
             try
             {
-                var type = typeName.Split('#');
-                var all = MonoSingleton<GameUIManager>.instance.getCanvas().GetComponentsInChildren<MonoBehaviour>().Where(b => b.GetType().Name == type[0]).ToList();
-                var target = type.Length > 1 ? all[int.Parse(type[1])] : all.Last();
+                var nameAndIndex = typeName.Split('#');
+                var all = MonoSingleton<GameUIManager>.instance.getCanvas().GetComponentsInChildren<MonoBehaviour>().Where(b => b.GetType().Name == nameAndIndex[0]).ToList();
+                var target = nameAndIndex.Length > 1 ? all[int.Parse(nameAndIndex[1])] : all.Last();
                 var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     .First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
                 method.Invoke(target, method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray());
