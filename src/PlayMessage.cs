@@ -10,10 +10,10 @@ public class MsgUIRefreshSummonMini : NLib.Msg
     }
     public MsgUIRefreshSummonMini() : base( 0, 0f )
     {
-        UIPlayScene playScene = MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>();
-        if ( playScene != null )
+        UIPlayScene uiPlayScene = MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>();
+        if ( uiPlayScene != null )
         {
-            playScene.uiPlayTop.uiSummonMini.refresh();
+            uiPlayScene.uiPlayTop.uiSummonMini.refresh();
         }
     }
 }
@@ -27,10 +27,10 @@ public class MsgUIRefreshQuestMini : NLib.Msg
     }
     public MsgUIRefreshQuestMini() : base( 0, 0f )
     {
-        UIPlayScene playScene = MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>();
-        if ( playScene != null )
+        UIPlayScene uiPlayScene = MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>();
+        if ( uiPlayScene != null )
         {
-            playScene.uiPlayTop.uIQuestMini.refresh();
+            uiPlayScene.uiPlayTop.uIQuestMini.refresh();
         }
     }
 }
@@ -44,10 +44,10 @@ public class MsgUIRefreshCarry : NLib.Msg
     }
     public MsgUIRefreshCarry() : base( 0, 0f )
     {
-        UIPlayScene playScene = MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>();
-        if ( playScene != null )
+        UIPlayScene uiPlayScene = MonoSingleton<GameSceneManager>.instance.getCurrentUI<UIPlayScene>();
+        if ( uiPlayScene != null )
         {
-            playScene.uiPlayTop.uiPlayInfo.refreshCarry();
+            uiPlayScene.uiPlayTop.uiPlayInfo.refreshCarry();
 
             // The carry window is refreshed only if it exists. The top info is refreshed
             // regardless.
