@@ -58,20 +58,20 @@ public class TextCounterHandler : IDisposable
     private IEnumerator coCount(long start, long end)
     {
         m_sumDelta = 0;
-        var curedCount = (float)start;
+        var curCount = (float)start;
         // Each frame lerps from the current value, not from start; once m_sumDelta reaches 0.5
         // seconds t is 1 and the value lands exactly on end, ending the loop.
-        while(curedCount != end)
+        while(curCount != end)
         {
             m_sumDelta += Time.unscaledDeltaTime;
-            curedCount = Mathf.Lerp(curedCount, end, (m_sumDelta / m_countTime));
+            curCount = Mathf.Lerp(curCount, end, (m_sumDelta / m_countTime));
 
             for(int i = 0; i<m_listeners.Count; i++)
             {
                 // A destroyed listener still in the list is skipped here.
                 if (m_listeners[i] != null)
                 {
-                    m_listeners[i].setCount(curedCount);
+                    m_listeners[i].setCount(curCount);
                 }
             }
             yield return null;
