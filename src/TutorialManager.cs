@@ -41,7 +41,7 @@ public class TutorialManager : NLib.NonMonoSingleton<TutorialManager>, IDisposab
         }
 
         // Table 24 holds the tutorial rows; the prefab loads from the Tutorial resource folder.
-        var row = NLib.NonMonoSingleton<GameTableManager>.instance.getRow<TutorialRow>(24, tableId);
+        var row = NLib.NonMonoSingleton<GameTableManager>.instance.getRow<TutorialRow>((int)GameTableManager.eType.Tutorial, tableId);
         var path = NLib.FileHelper.combine("Tutorial", row.prefabName);
         m_current = ResourceManager.instance.instantiate<Tutorial>(path, GameUIManager.instance.getCanvas().transform);
         TutorialCreateData createData = new TutorialCreateData()
