@@ -226,15 +226,13 @@ public class UIAquariumFishLayoutGroup : UILayoutGroup
 
         while (enumerator.MoveNext())
         {
-            UIAquariumFishLayoutGroupItemCreateData groupCreateData = new UIAquariumFishLayoutGroupItemCreateData ();
+            UIAquariumFishLayoutGroupItemCreateData itemCreateData = new UIAquariumFishLayoutGroupItemCreateData ();
 
-            int tableId = enumerator.Current.Value.fishId;
+            itemCreateData.aquariumId = User.instance.userInfo.curAquariumId;
+            itemCreateData.slotId = enumerator.Current.Key;
+            itemCreateData.aquariumSlot = enumerator.Current.Value;
 
-            groupCreateData.aquariumId = User.instance.userInfo.curAquariumId;
-            groupCreateData.slotId = enumerator.Current.Key;
-            groupCreateData.aquariumSlot = enumerator.Current.Value;
-
-            UIAquariumFishLayoutGroupItem item = addItem<UIAquariumFishLayoutGroupItem> (groupCreateData);
+            UIAquariumFishLayoutGroupItem item = addItem<UIAquariumFishLayoutGroupItem> (itemCreateData);
 
             if (false == enumerator.Current.Value.isAquired)
             {
@@ -265,15 +263,13 @@ public class UIAquariumFishLayoutGroup : UILayoutGroup
 
         while (enumerator.MoveNext())
         {
-            UIAquariumFishLayoutGroupItemCreateData groupCreateData = new UIAquariumFishLayoutGroupItemCreateData ();
+            UIAquariumFishLayoutGroupItemCreateData itemCreateData = new UIAquariumFishLayoutGroupItemCreateData ();
 
-            int tableId = enumerator.Current.Value.fishId;
+            itemCreateData.aquariumId = User.instance.userInfo.curAquariumId;
+            itemCreateData.slotId = enumerator.Current.Key;
+            itemCreateData.aquariumSlot = enumerator.Current.Value;
 
-            groupCreateData.aquariumId = User.instance.userInfo.curAquariumId;
-            groupCreateData.slotId = enumerator.Current.Key;
-            groupCreateData.aquariumSlot = enumerator.Current.Value;
-
-            UIAquariumFishLayoutGroupItem item = addItem<UIAquariumFishLayoutGroupItem> (groupCreateData);
+            UIAquariumFishLayoutGroupItem item = addItem<UIAquariumFishLayoutGroupItem> (itemCreateData);
 
             if (false == enumerator.Current.Value.isAquired)
             {
