@@ -8,7 +8,7 @@ public class UIChestGainItem : GameBasePool
     public void initialize(int chestId)
     {
         // Table 8 holds chest rows; the icon uses the closed-chest sprite.
-        var row = NLib.NonMonoSingleton<GameTableManager>.instance.getRow<ChestRow>(8, chestId);
+        var row = NLib.NonMonoSingleton<GameTableManager>.instance.getRow<ChestRow>((int)eTable.Chest, chestId);
         m_imgIcon.sprite = ResourceManager.instance.getSprite(row.closeSpriteName);
     }
 }

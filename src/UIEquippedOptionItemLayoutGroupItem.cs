@@ -55,7 +55,7 @@ public class UIEquippedOptionItemLayoutGroupItem : UILayoutGroupItem
         // A table id of zero or less means the slot is empty and the icon is hidden.
         if (0 < m_tableId)
         {
-            var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>(3, m_tableId);
+            var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>((int)eTable.OptionItem, m_tableId);
 
             m_imgItemIcon.sprite = MonoSingleton<ResourceManager>.instance.getSprite(row.spriteName);
             m_imgItemIcon.gameObject.SetActive(true);

@@ -15,7 +15,7 @@ public class UIMapLayoutGroup : UILayoutGroup
 
     private void addItems()
     {
-        var table = NonMonoSingleton<GameTableManager>.instance.getTable<MapTable>(2);
+        var table = NonMonoSingleton<GameTableManager>.instance.getTable<MapTable>((int)eTable.Map);
         var enumerator = table.getEnumerator();
         while(enumerator.MoveNext())
         {

@@ -74,7 +74,7 @@ public class UIMapLayoutGroupItem : UILayoutGroupItem
 
         // Table 1 is read for the fish named by the map's open condition; the condition text needs
         // its name.
-        var fishRow = NonMonoSingleton<GameTableManager>.instance.getRow<FishRow>(1, m_mapRow.openConditionFishId);
+        var fishRow = NonMonoSingleton<GameTableManager>.instance.getRow<FishRow>((int)eTable.Fish, m_mapRow.openConditionFishId);
         TextExtension.setText(m_textOpenCondition, StringHelper.get(eString.OpenMapCondition, StringHelper.get(fishRow.nameId), StringHelper.get(m_mapRow.mapNameId)));
 
 

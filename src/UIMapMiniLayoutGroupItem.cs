@@ -28,7 +28,7 @@ public class UIMapMiniLayoutGroupItem : UILayoutGroupItem
 
         // createData must be the mini create data, or the cast gives null and the lookup fails.
         var myCreateData = createData as UIMapMiniLayoutGroupItemCreateData;
-        var mapRow = NonMonoSingleton<GameTableManager>.instance.getRow<MapRow>(2, myCreateData.mapTableId);
+        var mapRow = NonMonoSingleton<GameTableManager>.instance.getRow<MapRow>((int)eTable.Map, myCreateData.mapTableId);
 
         m_imgMapMiniIcon.sprite = MonoSingleton<ResourceManager>.instance.getSprite(mapRow.iconMiniName);
     }

@@ -28,7 +28,7 @@ public class UIOptionItemLayoutGroup : UILayoutGroup
         while(enumerator.MoveNext())
         {
             var item = enumerator.Current;
-            var optionItemRow = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>(3, item.Key);
+            var optionItemRow = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>((int)eTable.OptionItem, item.Key);
             var optionItemCreateData = new UIOptionItemLayoutGroupItemCreateData();
             optionItemCreateData.tableId = item.Key;
 

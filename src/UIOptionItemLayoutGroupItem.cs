@@ -70,7 +70,7 @@ public class UIOptionItemLayoutGroupItem : UILayoutGroupItem
 
         if (0 < m_tableId)
         {
-            var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>(3, m_tableId);
+            var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>((int)eTable.OptionItem, m_tableId);
             TextExtension.setText(m_textPrice, row.price.intComma());
             TextExtension.setText(m_textName, StringHelper.get(row.nameId));
             // Only BaitGuard and HideBait fill their description with abilityValue, cut to a whole
@@ -111,14 +111,14 @@ public class UIOptionItemLayoutGroupItem : UILayoutGroupItem
     // 현재 착용중
     public void onEquip()
     {
-        var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>(3, m_tableId);
+        var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>((int)eTable.OptionItem, m_tableId);
         NonMonoSingleton<User>.instance.userOptionItem.equip(row.eAbilityType, m_tableId);
     }
 
     // 착용하지 않음
     public void onUnequip()
     {
-        var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>(3, m_tableId);
+        var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>((int)eTable.OptionItem, m_tableId);
         NonMonoSingleton<User>.instance.userOptionItem.unequip(row.eAbilityType);
     }
 
@@ -128,7 +128,7 @@ public class UIOptionItemLayoutGroupItem : UILayoutGroupItem
     public void onBuy()
     {
 
-        var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>(3, m_tableId);
+        var row = NonMonoSingleton<GameTableManager>.instance.getRow<OptionItemRow>((int)eTable.OptionItem, m_tableId);
         var price = row.price;
 
         if (NonMonoSingleton<User>.instance.userCurrency.canDecreaseGold(price))
