@@ -26,7 +26,7 @@ public class UIContinuousLoginBaitWindow : UIGameWindow {
 		m_textDay.setText( string.Format( "{0}/{1}", loginBait.day, loginBait.rewardDay ) );
 		m_imgGauge.fillAmount = loginBait.day / (float)loginBait.rewardDay;
 		// The reward makes grade 1 the default bait size (see UserStatus.calculate).
-		m_textReward.setText( eStringGrade.get( 1 ) );
+		m_textReward.setText( eStringGrade.get( (int)eSizeType.Small ) );
 	}
 
 	/// <summary>

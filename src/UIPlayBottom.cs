@@ -83,7 +83,7 @@ public class UIPlayBottom : UIPanel
         refreshMarker();
 
         // Until tutorial step 300 is complete the window buttons stay hidden.
-        if ( NonMonoSingleton<User>.instance.userTutorial.isCompleted(300) == false )
+        if ( NonMonoSingleton<User>.instance.userTutorial.isCompleted((int)eTutorial.EN) == false )
         {
             m_objWindowButtons.SetActive(false);
         }
@@ -125,7 +125,7 @@ public class UIPlayBottom : UIPanel
 
         // Runs after every branch so the tutorial gate overrides any request to show the window
         // buttons; on fade-out the delayed callback still hides them later.
-        if ( NonMonoSingleton<User>.instance.userTutorial.isCompleted(300) == false )
+        if ( NonMonoSingleton<User>.instance.userTutorial.isCompleted((int)eTutorial.EN) == false )
         {
             m_objWindowButtons.SetActive(false);
         }
@@ -155,7 +155,7 @@ public class UIPlayBottom : UIPanel
         }
 
         // Same tutorial step 300 gate as setActivePanel.
-        if (NonMonoSingleton<User>.instance.userTutorial.isCompleted(300) == false)
+        if (NonMonoSingleton<User>.instance.userTutorial.isCompleted((int)eTutorial.EN) == false)
         {
             m_objWindowButtons.SetActive(false);
         }   
