@@ -40,27 +40,27 @@ public class UIFishInfoWindow : UIGameWindow {
 
 		m_tableId = data.tableId;
 
-		var table = GameTableManager.i.getRow<FishRow>( (int)eTable.Fish, m_tableId );
+		var fishRow = GameTableManager.i.getRow<FishRow>( (int)eTable.Fish, m_tableId );
 
-		m_textPrice.setText( table.price.intComma() );
-		m_textName.setText( StringHelper.get( table.nameId ) );
-		m_textDesc.setText( StringHelper.get( table.descId ) );
+		m_textPrice.setText( fishRow.price.intComma() );
+		m_textName.setText( StringHelper.get( fishRow.nameId ) );
+		m_textDesc.setText( StringHelper.get( fishRow.descId ) );
 
 		// The mini map group is initialized before items are added, and one item is added per
 		// habitat map id; a fish with no habitat leaves it empty.
 		m_mapMiniLayoutGroup.initialize( new UILayoutGroupCreateData() );
 
-		var enumerator = table.getHabitatMapIdsEnumerator();
+		var enumerator = fishRow.getHabitatMapIdsEnumerator();
 		while( enumerator.MoveNext() ) {
-			var createData2 = new UIMapMiniLayoutGroupItemCreateData();
-			createData2.mapTableId = enumerator.Current;
+			var mapMiniCreateData = new UIMapMiniLayoutGroupItemCreateData();
+			mapMiniCreateData.mapTableId = enumerator.Current;
 
-			m_mapMiniLayoutGroup.addItem<UIMapMiniLayoutGroupItem>( createData2 );
+			m_mapMiniLayoutGroup.addItem<UIMapMiniLayoutGroupItem>( mapMiniCreateData );
 		}
 			
 	
-		var createData3 = new UIFishLayoutGroupItemCreateData();
-		createData3.tableId = data.tableId;
-		m_fishLayoutGroupItem.initialize( createData3 );
+		var fishCreateData = new UIFishLayoutGroupItemCreateData();
+		fishCreateData.tableId = data.tableId;
+		m_fishLayoutGroupItem.initialize( fishCreateData );
 	}
 }

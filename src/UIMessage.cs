@@ -13,7 +13,7 @@ public class MsgOKMessageWindow : NLib.Msg
     /// There is no noCallback for an OK window. The priority and delay defaults give an immediate
     /// message.
     /// </summary>
-    public MsgOKMessageWindow(string desc, Action yesCallback, Action closeCallback, bool userBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f) : base(_priority, _delay)
+    public MsgOKMessageWindow(string desc, Action yesCallback, Action closeCallback, bool useBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f) : base(_priority, _delay)
     {
         var createData = new UIMessageWindowCreateData();
         createData.lastWindowDeactive = lastWindowDeactive;
@@ -24,7 +24,7 @@ public class MsgOKMessageWindow : NLib.Msg
         createData.closeCallback = closeCallback;
         createData.desc = desc;
 
-        createData.useBlur = userBlur;
+        createData.useBlur = useBlur;
 
         MonoSingleton<GameUIManager>.instance.openMessageWindow( createData );
     }
@@ -37,7 +37,7 @@ public class MsgYesNoMessageWindow : NLib.Msg
     {
 
     }
-    public MsgYesNoMessageWindow(string desc, Action yesCallback, Action noCallback, Action closeCallback, bool userBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f) : base(_priority, _delay)
+    public MsgYesNoMessageWindow(string desc, Action yesCallback, Action noCallback, Action closeCallback, bool useBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f) : base(_priority, _delay)
     {
         var createData = new UIMessageWindowCreateData();
         createData.lastWindowDeactive = lastWindowDeactive;
@@ -48,7 +48,7 @@ public class MsgYesNoMessageWindow : NLib.Msg
         createData.closeCallback = closeCallback;
         createData.desc = desc;
 
-        createData.useBlur = userBlur;
+        createData.useBlur = useBlur;
 
         MonoSingleton<GameUIManager>.instance.openMessageWindow( createData );
     }
@@ -61,7 +61,7 @@ public class MsgYesNoImageMessageWindow : NLib.Msg
     {
 
     }
-    public MsgYesNoImageMessageWindow(string spriteName, string desc, Action yesCallback, Action noCallback, Action closeCallback, bool userBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f) : base(_priority, _delay)
+    public MsgYesNoImageMessageWindow(string spriteName, string desc, Action yesCallback, Action noCallback, Action closeCallback, bool useBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f) : base(_priority, _delay)
     {
         var createData = new UIImageMessageWindowCreateData();
         createData.lastWindowDeactive = lastWindowDeactive;
@@ -72,7 +72,7 @@ public class MsgYesNoImageMessageWindow : NLib.Msg
         createData.closeCallback = closeCallback;
         createData.desc = desc;
 
-        createData.useBlur = userBlur;
+        createData.useBlur = useBlur;
 
         // The sprite is set by name on the image variant of the create data.
         createData.spriteName = spriteName;
@@ -87,7 +87,7 @@ public class MsgUpdateMessageWindow : NLib.Msg
     {
 
     }
-    public MsgUpdateMessageWindow( string desc, Action yesCallback, Action noCallback, Action closeCallback, bool userBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f ) : base( _priority, _delay )
+    public MsgUpdateMessageWindow( string desc, Action yesCallback, Action noCallback, Action closeCallback, bool useBlur = false, bool lastWindowDeactive = false, int _priority = 0, float _delay = 0f ) : base( _priority, _delay )
     {
         var createData = new UIMessageWindowCreateData();
         createData.lastWindowDeactive = lastWindowDeactive;
@@ -98,7 +98,7 @@ public class MsgUpdateMessageWindow : NLib.Msg
         createData.closeCallback = closeCallback;
         createData.desc = desc;
 
-        createData.useBlur = userBlur;
+        createData.useBlur = useBlur;
         // Touching the blocker does not close this window, so a yes or no choice is needed.
         createData.useBlockTouchToClose = false;
 
