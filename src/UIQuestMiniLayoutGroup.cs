@@ -27,10 +27,10 @@ public class UIQuestMiniLayoutGroup : UILayoutGroup
     {
         base.initialize(createData);
 
-        var bookCreateData = new UIQuestMiniLayoutGroupItemCreateData();
-        bookCreateData._eQuestSlot = eQuestSlot.Normal;
-        bookCreateData.parent = this;
-        m_questLayoutItems[0].initialize(bookCreateData);
+        var itemCreateData = new UIQuestMiniLayoutGroupItemCreateData();
+        itemCreateData._eQuestSlot = eQuestSlot.Normal;
+        itemCreateData.parent = this;
+        m_questLayoutItems[0].initialize(itemCreateData);
     }
 
     public override void refresh()

@@ -78,14 +78,14 @@ public class UISummonLayoutGroupItem : UILayoutGroupItem
 
         var summonRow = GameTableManager.instance.getRow<SummonRow>((int)eTable.Summon, m_tableId);
 
-        var createData2 = new UIFishLayoutGroupItemCreateData();
-        createData2.tableId = summonRow.summonFishId;
-        m_fishLayoutGroupItem.initialize(createData2);
+        var summonFishCreateData = new UIFishLayoutGroupItemCreateData();
+        summonFishCreateData.tableId = summonRow.summonFishId;
+        m_fishLayoutGroupItem.initialize(summonFishCreateData);
 
-        var createData3 = new UIFishLayoutGroupItemCreateData();
+        var conditionFishCreateData = new UIFishLayoutGroupItemCreateData();
         // Only the first condition's fish is shown, even if the row has more conditions.
-        createData3.tableId = summonRow.getFirstCondition().fishId;
-        m_fishConditionLayoutGroupItem.initialize(createData3);
+        conditionFishCreateData.tableId = summonRow.getFirstCondition().fishId;
+        m_fishConditionLayoutGroupItem.initialize(conditionFishCreateData);
 
         refresh();
     }
