@@ -36,10 +36,10 @@ public class UIShopAdsLayoutGroupItem : UIShopLayoutGroupItem
     {
         if (m_shopRow != null)
         {
-            var AdsSystemRow = GameTableManager.instance.getRow<AdsSystemRow>((int)eTable.AdsSystem, m_shopRow.adsSystemId);
+            var adsRow = GameTableManager.instance.getRow<AdsSystemRow>((int)eTable.AdsSystem, m_shopRow.adsSystemId);
             // A non-positive interval means no cooldown: the label is fixed to "Get" and Update
             // stays idle.
-            if (AdsSystemRow.intervalTime <= 0)
+            if (adsRow.intervalTime <= 0)
             {
                 m_canUpdate = false;
                 m_textRemainTime.setText(StringHelper.get(eString.Get));

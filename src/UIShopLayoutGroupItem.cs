@@ -49,20 +49,20 @@ public class UIShopLayoutGroupItem : UILayoutGroupItem
 
         m_textTitle.setText(StringHelper.get(m_shopRow.titleId));
 
-        var RewardRow = GameTableManager.instance.getRow<RewardRow>((int)eTable.Reward, m_shopRow.rewardId);
-        m_imgIcon.sprite = ResourceManager.instance.getSprite(RewardRow.spriteName);
+        var rewardRow = GameTableManager.instance.getRow<RewardRow>((int)eTable.Reward, m_shopRow.rewardId);
+        m_imgIcon.sprite = ResourceManager.instance.getSprite(rewardRow.spriteName);
 
         // Gold shows either a single amount or a "min ~ max" range, e.g. " 100 ~ 500 " for
         // 100..500.
-        if (RewardRow.rewardType == eRewardType.Gold)
+        if (rewardRow.rewardType == eRewardType.Gold)
         {            
-            if (RewardRow.minCount == RewardRow.maxCount)
+            if (rewardRow.minCount == rewardRow.maxCount)
             {
-                m_textDesc.setText(StringHelper.get(m_shopRow.descId, RewardRow.maxCount.intComma()));
+                m_textDesc.setText(StringHelper.get(m_shopRow.descId, rewardRow.maxCount.intComma()));
             }
             else
             {
-                m_textDesc.setText(StringHelper.get(m_shopRow.descId, string.Format(" {0} ~ {1} ", RewardRow.minCount.intComma(), RewardRow.maxCount.intComma())));
+                m_textDesc.setText(StringHelper.get(m_shopRow.descId, string.Format(" {0} ~ {1} ", rewardRow.minCount.intComma(), rewardRow.maxCount.intComma())));
             }            
         }
         else
