@@ -234,7 +234,7 @@ public class UserAquarium : UserBase
                     slot.fishId = fishId;
                     slot.uid = m_uidPool.Dequeue();
 
-                    createSFishEndScheduler(aquariumTableId, slot.uid, fishId, now);
+                    createFishEndScheduler(aquariumTableId, slot.uid, fishId, now);
                     createFishCollectScheduler(aquariumTableId, slot.uid, fishId, now);
                     saveData();
 
@@ -271,7 +271,7 @@ public class UserAquarium : UserBase
 
                     i++;
 
-                    createSFishEndScheduler(aquariumTableId, slot.uid, slot.fishId, now);
+                    createFishEndScheduler(aquariumTableId, slot.uid, slot.fishId, now);
                     createFishCollectScheduler(aquariumTableId, slot.uid, slot.fishId, now);
 
                     if(fishIds.Length == i)
@@ -294,17 +294,17 @@ public class UserAquarium : UserBase
         Aquarium aquarium;
         if (m_aquariums.TryGetValue(tableId, out aquarium))
         {
-            int EmptySlot = 0;
+            int emptySlotCount = 0;
             foreach (var item in aquarium.slots)
             {
                 var slot = item.Value;
                 if (slot.isAquired && slot.fishId <= 0)
                 {
-                    EmptySlot++;
+                    emptySlotCount++;
                 }
             }
 
-            if(EmptySlot < count)
+            if(emptySlotCount < count)
             {
                 return false;
             }
@@ -463,7 +463,7 @@ public class UserAquarium : UserBase
     }
 
 	//Delivery completed
-    private void createSFishEndScheduler(int tableId, int uid, int fishId , DateTime startTime)
+    private void createFishEndScheduler(int tableId, int uid, int fishId , DateTime startTime)
     {
         var fishRow = NonMonoSingleton<GameTableManager>.instance.getRow<FishRow>(eTable.Fish, fishId);
         MonoSingleton<GameSchedulerManager>.instance.CreateScheduler(DataHelper.eSchedulerType.FishCollectFinalSchedule, uid,
@@ -508,10 +508,8 @@ public class UserAquarium : UserBase
     private void createFeedScheduler(int tableId, DateTime startTime)
     {
         var aquariumRow = NonMonoSingleton<GameTableManager>.instance.getRow<AquariumRow>(eTable.Aquarium, tableId);
-        var feedTime = aquariumRow.feedTime;
-
         MonoSingleton<GameSchedulerManager>.instance.CreateScheduler(DataHelper.eSchedulerType.FeedSchedule, tableId, 
-                                                                    startTime,TimeSpan.FromSeconds(feedTime), (result) =>
+                                                                    startTime,TimeSpan.FromSeconds(aquariumRow.feedTime), (result) =>
                                                                     {
                                                                     }, false);
     }
@@ -573,7 +571,7 @@ public class UserAquarium : UserBase
                     }
                     else
                     {
-                        createSFishEndScheduler(tableId, slot.Value.uid, slot.Value.fishId, now);
+                        createFishEndScheduler(tableId, slot.Value.uid, slot.Value.fishId, now);
                         createFishCollectScheduler(tableId, slot.Value.uid, slot.Value.fishId, now);
                     }
                 }
@@ -648,18 +646,18 @@ public class UserAquarium : UserBase
                     MonoSingleton<GameSchedulerManager>.instance.SyncScheduleTime(DataHelper.eSchedulerType.FeedSchedule, aquarium.tableId);
                 }
                 //Set the number of slots in the aquarium
-                var serverSlotCount = aquarium.slots.Count;
-                var clientSlotCount = aquariumData.slotCount;
+                var tableSlotCount = aquarium.slots.Count;
+                var savedSlotCount = aquariumData.slotCount;
 
-                // Only slots 1 to emptySlotCount are acquired, so slot ids are taken to start at 1
+                // Only slots 1 to acquiredSlotCount are acquired, so slot ids are taken to start at 1
                 // and run without gaps.
-                var emptySlotCount = serverSlotCount < clientSlotCount ? serverSlotCount : clientSlotCount;
+                var acquiredSlotCount = tableSlotCount < savedSlotCount ? tableSlotCount : savedSlotCount;
 
                 // Reversed so that taking from the end hands out the saved fish in their saved
                 // order, one per slot.
                 aquariumData.fishDatas.Reverse();
 
-                for (int j = 1; j < emptySlotCount + 1; j++)
+                for (int j = 1; j < acquiredSlotCount + 1; j++)
                 {
                     aquarium.slots[j].isAquired = true;
 
@@ -688,7 +686,7 @@ public class UserAquarium : UserBase
                                 DateTime finalTime;
                                 DateTime.TryParse(finalTimeString, out finalTime);
 
-                                createSFishEndScheduler(aquarium.tableId, aquarium.slots[j].uid, fishId, startTime);
+                                createFishEndScheduler(aquarium.tableId, aquarium.slots[j].uid, fishId, startTime);
                                 createFishCollectScheduler(aquarium.tableId, aquarium.slots[j].uid, fishId, finalTime);
                                 
                                 var fishEndSchedulerWork  = MonoSingleton<GameSchedulerManager>.instance.GetScheduleWork(DataHelper.eSchedulerType.FishCollectFinalSchedule, aquarium.slots[j].uid);
