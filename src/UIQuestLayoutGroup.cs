@@ -14,8 +14,7 @@ public class UIQuestLayoutGroup : UILayoutGroup
 
     private void addItems()
     {
-        var list = System.Enum.GetValues(typeof(eQuestSlot));
-        foreach (eQuestSlot slot in list)
+        foreach (eQuestSlot slot in System.Enum.GetValues(typeof(eQuestSlot)))
         {
             var data = new UIQuestLayoutGroupItemCreateData();
             data._eQuestSlot = slot;
