@@ -84,10 +84,10 @@ public class UserContinuousLoginBait : UserBase
 		// away.
 		if( isGetReward == false && DateTime.TryParse( m_nextLoginTime, out endTime ) )
 		{
-			var remainSpan = DateTime.Now - endTime;
+			var elapsedSpan = DateTime.Now - endTime;
 			// More than 48 hours past the stored time restarts the streak; for example, 50 hours
 			// late sets the day back to 0.
-			if( 48d < remainSpan.TotalHours )
+			if( 48d < elapsedSpan.TotalHours )
 			{
 				m_day = 0;
 				m_nextLoginTime = string.Empty;

@@ -69,18 +69,18 @@ public class UserDailyReserve : UserBase
 	void reserveNotify()
 	{
 		//다음 알림 날해준다
-		var notifyHour = NonMonoSingleton<GameTableManager>.instance.getRow<CommonRow>((int)eTableKey.Common, (int)eCommon.ReserveNotifyMinute).intValue;
-		var remainSecond = SystemHelper.getRemainSecondFromNow( DateTime.Today.AddMinutes( notifyHour ).ToString() );
+		var notifyMinute = NonMonoSingleton<GameTableManager>.instance.getRow<CommonRow>((int)eTableKey.Common, (int)eCommon.ReserveNotifyMinute).intValue;
+		var remainSecond = SystemHelper.getRemainSecondFromNow( DateTime.Today.AddMinutes( notifyMinute ).ToString() );
 
 		// If today's time has not passed yet, the reminder is set for today; otherwise it is set
 		// for the same time tomorrow.
 		if( 0f <= remainSecond )
 		{
-			m_reserveEndTime = DateTime.Today.AddMinutes( notifyHour ).ToString();
+			m_reserveEndTime = DateTime.Today.AddMinutes( notifyMinute ).ToString();
 		}
 		else
 		{
-			m_reserveEndTime = DateTime.Today.AddDays( 1 ).AddMinutes( notifyHour ).ToString();
+			m_reserveEndTime = DateTime.Today.AddDays( 1 ).AddMinutes( notifyMinute ).ToString();
 		}
 
 		saveData();
@@ -117,9 +117,9 @@ public class UserDailyReserve : UserBase
 		DateTime endTime = default(DateTime);
 		if( DateTime.TryParse( m_reserveEndTime, out endTime ) )
 		{
-			var remainSpan = DateTime.Now - endTime;
+			var elapsedSpan = DateTime.Now - endTime;
 			// A reminder more than 48 hours old restarts the chain from table id 1.
-			if( 48d < remainSpan.TotalHours )
+			if( 48d < elapsedSpan.TotalHours )
 			{
 				m_curTableId = 1;
 				m_reserveEndTime = string.Empty;
@@ -131,12 +131,12 @@ public class UserDailyReserve : UserBase
 	{
 		if( isInitialized == false ) { return; }
 
-		var userPlayTimeData = new UserDailyReserveData.Data();
-		userPlayTimeData.curTableId = m_curTableId;
-		userPlayTimeData.reserveEndTime = m_reserveEndTime;
-		userPlayTimeData.isGetReward = m_isGetReward;
+		var userDailyReserveData = new UserDailyReserveData.Data();
+		userDailyReserveData.curTableId = m_curTableId;
+		userDailyReserveData.reserveEndTime = m_reserveEndTime;
+		userDailyReserveData.isGetReward = m_isGetReward;
 
 		var serializer = new UserDataSerializer();
-		serializer.setData<UserDailyReserveData, UserDailyReserveData.Data>(eUserDataKey.DailyReserve, userPlayTimeData );
+		serializer.setData<UserDailyReserveData, UserDailyReserveData.Data>(eUserDataKey.DailyReserve, userDailyReserveData );
 	}
 }
