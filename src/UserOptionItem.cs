@@ -31,12 +31,12 @@ public class UserOptionItem : UserBase
         });
         
         // One equip slot per ability type except None; a value of 0 means the slot is empty.
-        foreach (eAbilityType item in Enum.GetValues(typeof(eAbilityType)))
+        foreach (eAbilityType type in Enum.GetValues(typeof(eAbilityType)))
         {
-            if (item == eAbilityType.None)
+            if (type == eAbilityType.None)
                 continue;
             
-            m_equips.Add(item, 0);
+            m_equips.Add(type, 0);
         }
     }
 
@@ -159,8 +159,8 @@ public class UserOptionItem : UserBase
             {
                 item.count = 0;
             }
-            MsgUIRefreshOptionItem msgUIRefreshOptionItems = new MsgUIRefreshOptionItem(type, tableId);
-            MonoSingleton<GameMsgManager>.instance.addMsg(msgUIRefreshOptionItems);
+            MsgUIRefreshOptionItem msgUIRefreshOptionItem = new MsgUIRefreshOptionItem(type, tableId);
+            MonoSingleton<GameMsgManager>.instance.addMsg(msgUIRefreshOptionItem);
             
             MsgSetActiveHookEffect msgSetActive = new MsgSetActiveHookEffect(type, false);
             MonoSingleton<GameMsgManager>.instance.addMsg(msgSetActive);
