@@ -172,9 +172,7 @@ public class UserDataSerializer : DataSerializer
     /// </summary>
     public byte[] getParseCloudDataToByte()
     {
-        var bytes = System.Text.Encoding.UTF8.GetBytes(AES.Encode(serializeCloudData(), AES_KEY, AES_IV));
-        
-        return bytes;
+        return System.Text.Encoding.UTF8.GetBytes(AES.Encode(serializeCloudData(), AES_KEY, AES_IV));
     }
 
     public string getParseCloudDataToString()
