@@ -63,8 +63,7 @@ public class UserStatus : UserBase
                 m_eBaitSize = value;
             }
 
-            MsgRefreshBaitColor msgRefreshBaitColor = new MsgRefreshBaitColor(m_eBaitSize);
-            MonoSingleton<GameMsgManager>.instance.addMsg(msgRefreshBaitColor);
+            MonoSingleton<GameMsgManager>.instance.addMsg(new MsgRefreshBaitColor(m_eBaitSize));
         }
     }
 
@@ -86,8 +85,7 @@ public class UserStatus : UserBase
         
         if (0 < m_curBaitHp)
         {
-            MsgUIPopTriggerTextEffect msgUIPopTriggerTextEffect = new MsgUIPopTriggerTextEffect(UITriggerTextEffect.Type.Damage, m_curBaitHp.ToString());
-            MonoSingleton<GameMsgManager>.instance.addMsg(msgUIPopTriggerTextEffect);
+            MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUIPopTriggerTextEffect(UITriggerTextEffect.Type.Damage, m_curBaitHp.ToString()));
         }
         else
         {
