@@ -17,7 +17,7 @@ public class UserStatus : UserBase
     private int m_maxCarry;
     
     private eSizeType m_eBaitSize;
-    private eSizeType m_eDefulatBaitSize;
+    private eSizeType m_eDefaultBaitSize;
 
     public float power => m_power;
     public float length => m_length;
@@ -54,9 +54,9 @@ public class UserStatus : UserBase
         get { return m_eBaitSize; }
         set
         {
-            if (value <= m_eDefulatBaitSize)
+            if (value <= m_eDefaultBaitSize)
             {
-                m_eBaitSize = m_eDefulatBaitSize;
+                m_eBaitSize = m_eDefaultBaitSize;
             }
             else
             {
@@ -67,7 +67,7 @@ public class UserStatus : UserBase
         }
     }
 
-    public eSizeType eDefaultBaitSize => m_eDefulatBaitSize;
+    public eSizeType eDefaultBaitSize => m_eDefaultBaitSize;
     public override void initialize()
     {
         base.initialize();
@@ -95,7 +95,7 @@ public class UserStatus : UserBase
 
     public void resetBaitSize()
     {
-        eBaitSize = m_eDefulatBaitSize;
+        eBaitSize = m_eDefaultBaitSize;
         NLib.Console.trace(m_eBaitSize.ToString());
     }
 
@@ -128,7 +128,7 @@ public class UserStatus : UserBase
 
         // The default bait size is 1 when the continuous-login bait reward has been claimed and 0
         // otherwise, which overrides the saved value.
-        m_eDefulatBaitSize = (eSizeType) (NonMonoSingleton<User>.instance.userContinuousLoginBait.isGetReward ? 1 : 0);
+        m_eDefaultBaitSize = (eSizeType) (NonMonoSingleton<User>.instance.userContinuousLoginBait.isGetReward ? 1 : 0);
     }
     
     public override void setData(SerializeData data)
@@ -147,8 +147,8 @@ public class UserStatus : UserBase
 
         // The loaded default is assigned straight to the field, bypassing the eBaitSize setter and
         // its message.
-        m_eDefulatBaitSize = (eSizeType)userData.defulatBaitSize;
-        m_eBaitSize = m_eDefulatBaitSize;
+        m_eDefaultBaitSize = (eSizeType)userData.defulatBaitSize;
+        m_eBaitSize = m_eDefaultBaitSize;
     }    
     
     public override void saveData()
@@ -159,7 +159,7 @@ public class UserStatus : UserBase
         }
         
         UserStatusData.Data data = new UserStatusData.Data();
-        data.defulatBaitSize = (int)m_eDefulatBaitSize;
+        data.defulatBaitSize = (int)m_eDefaultBaitSize;
         
         UserDataSerializer userDataSerializer = new UserDataSerializer();
         userDataSerializer.setData<UserStatusData, UserStatusData.Data>(eUserDataKey.Status, data);
