@@ -128,7 +128,7 @@ public class UserStatus : UserBase
 
         // The default bait size is 1 when the continuous-login bait reward has been claimed and 0
         // otherwise, which overrides the saved value.
-        m_eDefaultBaitSize = (eSizeType) (NonMonoSingleton<User>.instance.userContinuousLoginBait.isGetReward ? 1 : 0);
+        m_eDefaultBaitSize = NonMonoSingleton<User>.instance.userContinuousLoginBait.isGetReward ? eSizeType.Small : eSizeType.NONE;
     }
     
     public override void setData(SerializeData data)
