@@ -50,7 +50,7 @@ namespace Game.Tests
 
         public static FishingStateMachine.eCase fishingState()
         {
-            return (FishingStateMachine.eCase)playScene.fishingMgr.getCurStateCase();
+            return playScene.fishingMgr.getCurStateCase();
         }
 
         public static void run(float seconds)
