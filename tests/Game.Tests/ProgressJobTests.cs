@@ -348,8 +348,8 @@ namespace Game.Tests
             GameRun.run(2);
 
             Assert.True(user.userContinuousLoginBait.isGetReward);
-            Assert.Equal((eSizeType)1, user.userStatus.eDefaultBaitSize);
-            Assert.Equal((eSizeType)1, user.userStatus.eBaitSize);
+            Assert.Equal(eSizeType.Small, user.userStatus.eDefaultBaitSize);
+            Assert.Equal(eSizeType.Small, user.userStatus.eBaitSize);
         }
         #endregion
     }

@@ -247,9 +247,9 @@ namespace Game.Tests
             Assert.Equal(boat.move, status.boatMove);
 
             // The claimed login reward raises the default bait, and the bait never drops below it.
-            Assert.Equal((eSizeType)1, status.eDefaultBaitSize);
-            status.eBaitSize = (eSizeType)0;
-            Assert.Equal((eSizeType)1, status.eBaitSize);
+            Assert.Equal(eSizeType.Small, status.eDefaultBaitSize);
+            status.eBaitSize = eSizeType.NONE;
+            Assert.Equal(eSizeType.Small, status.eBaitSize);
 
             int baitHp = row<CommonRow>(eTable.Common, (int)eCommon.Bait_Hp).intValue;
             Assert.Equal(baitHp, status.curBaitHp);
