@@ -62,7 +62,7 @@ namespace Game.Tests
             // Chains end with nextId None and empty slots hold id 0, so no row may answer to it.
             foreach (eTable table in Enum.GetValues(typeof(eTable)))
                 Assert.Null(m_tables.getRow<TableRow>(table, (int)eTableId.None));
-            Assert.Null(m_tables.getRow<TableRow>(24, (int)eTableId.None));
+            Assert.Null(m_tables.getRow<TableRow>((int)GameTableManager.eType.Tutorial, (int)eTableId.None));
         }
 
         [Fact]
@@ -175,7 +175,7 @@ namespace Game.Tests
             foreach (var item in rows<OptionItemRow>(eTable.OptionItem))
                 strings.AddRange(new[] { item.nameId, item.descId });
 
-            var tutorials = m_tables.getTable<Table>(24);
+            var tutorials = m_tables.getTable<Table>((int)GameTableManager.eType.Tutorial);
             tutorials.forEach<TutorialRow>((id, row) =>
             {
                 Assert.True(row.nextId == 0 || tutorials.getRow<TutorialRow>(row.nextId) != null);
