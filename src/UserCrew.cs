@@ -54,8 +54,7 @@ public class UserCrew : UserBase
 		{
 			crew.isAcquired = true;
 
-			Msg uiRefreshCrew = new MsgUIRefreshCrew();
-			MonoSingleton<GameMsgManager>.instance.addMsg( uiRefreshCrew );
+			MonoSingleton<GameMsgManager>.instance.addMsg( new MsgUIRefreshCrew() );
 
 			// Status is recalculated because owned crew feed into it, and that happens before
 			// saving.
@@ -100,19 +99,12 @@ public class UserCrew : UserBase
 
 	public void equip( int tableId )
 	{
-		// The previous id and createData are not used; equip does not check that the crew is
-		// owned.
-		var unEquipId = m_equipId;
+		// equip does not check that the crew is owned.
 		m_equipId = tableId;
 
-		var createData = new UICrewLayoutGroupItemCreateData();
-		createData.tableId = m_equipId;
+		MonoSingleton<GameMsgManager>.instance.addMsg( new MsgUIRefreshCrew() );
 
-		Msg uiRefreshCrew = new MsgUIRefreshCrew();
-		MonoSingleton<GameMsgManager>.instance.addMsg( uiRefreshCrew );
-
-		Msg changeCrew = new MsgChangeCrew();
-		MonoSingleton<GameMsgManager>.instance.addMsg( changeCrew );
+		MonoSingleton<GameMsgManager>.instance.addMsg( new MsgChangeCrew() );
 
 		User.instance.userStatus.calculate();
 

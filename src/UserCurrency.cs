@@ -42,8 +42,7 @@ public class UserCurrency : UserBase
 		MonoSingleton<TextCounterManager>.instance.run<GoldTextCounterListener>( m_gold, (m_gold + _gold) );
 		m_gold += _gold;
 
-        Msg refreshMarkerMsg = new MsgUIRefreshCanAcquiresMarker();
-        MonoSingleton<GameMsgManager>.instance.addMsg( refreshMarkerMsg );
+        MonoSingleton<GameMsgManager>.instance.addMsg( new MsgUIRefreshCanAcquiresMarker() );
 
         MonoSingleton<SoundManager>.instance.play( eResource.SeGetCoin, SoundType.SE );
         
@@ -58,8 +57,7 @@ public class UserCurrency : UserBase
 		// No lower bound is enforced here; callers are expected to check canDecreaseGold first.
 		m_gold -= _gold;
 
-        Msg refreshMarkerMsg = new MsgUIRefreshCanAcquiresMarker();
-        MonoSingleton<GameMsgManager>.instance.addMsg( refreshMarkerMsg );
+        MonoSingleton<GameMsgManager>.instance.addMsg( new MsgUIRefreshCanAcquiresMarker() );
 
         MonoSingleton<SoundManager>.instance.play( eResource.SeGetCoin, SoundType.SE );
 

@@ -132,11 +132,9 @@ public class UserOptionItem : UserBase
             m_equips[type] = tableId;
             NonMonoSingleton<User>.instance.userStatus.calculate();
             
-            MsgUIRefreshOptionItems msgUIRefreshOptionItems = new MsgUIRefreshOptionItems(type);
-            MonoSingleton<GameMsgManager>.instance.addMsg(msgUIRefreshOptionItems);
+            MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUIRefreshOptionItems(type));
             
-            MsgSetActiveHookEffect msgSetActive = new MsgSetActiveHookEffect(type, true);
-            MonoSingleton<GameMsgManager>.instance.addMsg(msgSetActive);
+            MonoSingleton<GameMsgManager>.instance.addMsg(new MsgSetActiveHookEffect(type, true));
             
             saveData();
             return true;
@@ -159,11 +157,9 @@ public class UserOptionItem : UserBase
             {
                 item.count = 0;
             }
-            MsgUIRefreshOptionItem msgUIRefreshOptionItem = new MsgUIRefreshOptionItem(type, tableId);
-            MonoSingleton<GameMsgManager>.instance.addMsg(msgUIRefreshOptionItem);
+            MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUIRefreshOptionItem(type, tableId));
             
-            MsgSetActiveHookEffect msgSetActive = new MsgSetActiveHookEffect(type, false);
-            MonoSingleton<GameMsgManager>.instance.addMsg(msgSetActive);
+            MonoSingleton<GameMsgManager>.instance.addMsg(new MsgSetActiveHookEffect(type, false));
             
             NonMonoSingleton<User>.instance.userStatus.calculate();
 
@@ -240,8 +236,6 @@ public class UserOptionItem : UserBase
 
         foreach (var data in m_items)
         {
-            Item item = data.Value;
-            
             OptionItemRow optionItemRow = optionItemTable.getRow<OptionItemRow>(data.Key);
             
             if(isEquip(optionItemRow.eAbilityType))
