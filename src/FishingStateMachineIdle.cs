@@ -69,7 +69,7 @@ public class FishingStateMachineIdle : FishingStateMachineCase {
 		bool isFillDone = false;
 		// The login gauge only fills once tutorial 300 is done, for a day above 0 whose reward is
 		// not yet claimed.
-		if (User.instance.userTutorial.isCompleted(300)) {
+		if (User.instance.userTutorial.isCompleted((int)eTutorial.EN)) {
 			if (0 < User.instance.userContinuousLoginBait.day && !User.instance.userContinuousLoginBait.isGetReward) {
 				if (MonoSingleton<GameSceneManager>.instance.tryGetCurrentScene(eScene.Play, out PlayScene playScene)) {
 					UIPlayScene uiPlayScene = playScene.getUI<UIPlayScene>();
@@ -184,7 +184,7 @@ public class FishingStateMachineIdle : FishingStateMachineCase {
 			UserTutorial userTutorial = User.instance.userTutorial;
 			
 			// Between tutorials 2 and 300 moving is blocked so the tutorial steps are not skipped.
-			if ( userTutorial.isCompleted(2) && !userTutorial.isCompleted(300) ) {
+			if ( userTutorial.isCompleted(2) && !userTutorial.isCompleted((int)eTutorial.EN) ) {
 				return;
 			}
 			setCase((int)FishingStateMachine.eCase.Move);

@@ -28,7 +28,7 @@ public class FishingStateMachineReeling : FishingStateMachineCase {
 			m_fishHook.setExecuteHide( true, hideTime );
 		}
 		
-		TutorialManager.instance.runTutorial(200);
+		TutorialManager.instance.runTutorial((int)eTutorial.RE);
 	}
 
 	public override void update() {
