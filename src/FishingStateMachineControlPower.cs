@@ -26,7 +26,7 @@ public class FishingStateMachineControlPower : FishingStateMachineCase {
 		base.begin(args);
 		Console.trace("FishingState : ControlPower");
 		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUISetActiveByFishingPanel(false, true));
-		m_uiPlayCastingPowerGauge.setAcitve(true);
+		m_uiPlayCastingPowerGauge.setActive(true);
 	}
 
 	public override void update() {
@@ -42,7 +42,7 @@ public class FishingStateMachineControlPower : FishingStateMachineCase {
 			// rests.
 			m_castingStartPointDummy.position = m_fishHook.position;
 			m_castingEndPointDummy.position = castingEndPoint;
-			m_uiPlayCastingPowerGauge.setAcitve(false);
+			m_uiPlayCastingPowerGauge.setActive(false);
 			m_uiPlayFishingButton.setMode(UIPlayFishingButton.Mode.None);
 			setCase((int)FishingStateMachine.eCase.Casting);
 		}

@@ -41,7 +41,7 @@ public class FishingStateMachineIdle : FishingStateMachineCase {
 		User.instance.userStatus.resetBaitHp();
 
 		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgSetCameraState(CameraController.eCamera.Idle, m_fishingMgr.player.defaultCameraDummy));
-		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgRefreshHookEffectByVaildate());
+		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgRefreshHookEffectByValidate());
 		MonoSingleton<GameMsgManager>.instance.addMsg(new MsgUIRefreshFishnetMarker());
 
 		// Input in update is ignored until the notice sequence below finishes.

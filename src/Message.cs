@@ -5,13 +5,13 @@ using NLib;
 /// Building this message re-applies all four hook effects from the current equipment. The work runs
 /// in the constructor, once per creation.
 /// </summary>
-public class MsgRefreshHookEffectByVaildate : NLib.Msg
+public class MsgRefreshHookEffectByValidate : NLib.Msg
 {
-    public MsgRefreshHookEffectByVaildate(int _priority, float _delay) : base(_priority, _delay)
+    public MsgRefreshHookEffectByValidate(int _priority, float _delay) : base(_priority, _delay)
     {
 
     }
-    public MsgRefreshHookEffectByVaildate() : base( 0, 0f )
+    public MsgRefreshHookEffectByValidate() : base( 0, 0f )
     {
         // Each MsgSetActiveHookEffect acts in its own constructor, so effects apply in the order
         // of these lines. BaitGrade runs before HideBait, which then sets the hide effect from its
@@ -83,7 +83,7 @@ public class MsgSetActiveHookEffect : NLib.Msg
 }
 
 /// <summary>
-/// Clears the bait size and all three hook effects. This undoes MsgRefreshHookEffectByVaildate.
+/// Clears the bait size and all three hook effects. This undoes MsgRefreshHookEffectByValidate.
 /// </summary>
 public class MsgResetHookEffect : NLib.Msg
 {

@@ -38,7 +38,7 @@ public class UIPlayCastingPowerGauge : MonoBehaviour
     /// <summary>
     /// 파워게이지 활성화 비활성화
     /// </summary>
-    public void setAcitve(bool active)
+    public void setActive(bool active)
     {
         // Turning on restarts the fill from 0 each time.
         if ( active == true )
@@ -88,7 +88,7 @@ public class UIPlayCastingPowerGauge : MonoBehaviour
     /// </summary>
     public float getCastingPowerAndStop()
     {
-        // Expects the fill coroutine to have been started by setAcitve(true); it stops the fill
+        // Expects the fill coroutine to have been started by setActive(true); it stops the fill
         // and the blink and restores full alpha before reading the power.
         StopCoroutine(m_coMoveCastingBar);
         m_canvasGroup.DOKill();

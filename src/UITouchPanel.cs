@@ -52,10 +52,10 @@ public class UITouchPanel : UIPanel
 
         // One frame after release all flags are cleared, so isPointerUp is readable for exactly
         // one frame.
-        StartCoroutine(coPoinetrUpEnd());
+        StartCoroutine(coPointerUpEnd());
     }
 
-    public IEnumerator coPoinetrUpEnd()
+    public IEnumerator coPointerUpEnd()
     {
         yield return null;
         reset();

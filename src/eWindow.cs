@@ -6,7 +6,7 @@ public class eWindow
     public const string MessageWindow = "UI/Window/UIMessageWindow/UIMessageWindow";
     public const string ImageMessageWindow = "UI/Window/UIImageMessageWindow/UIImageMessageWindow";
     public const string CarryWindow = "UI/Window/UICarryWindow/UICarryWindow";
-    public const string FailedlWindow = "UI/Window/UIFailedWindow/UIFailedWindow";
+    public const string FailedWindow = "UI/Window/UIFailedWindow/UIFailedWindow";
     public const string SuccessWindow = "UI/Window/UISuccessWindow/UISuccessWindow";
     public const string ChestInfoWindow = "UI/Window/UIChestInfoWindow/UIChestInfoWindow";
     public const string BoxMenuWindow = "UI/Window/UIBoxMenuWindow/UIBoxMenuWindow";

@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The save-data layer through the first commit's UserDataSerializer, each test on its own
+    /// The save-data layer through the game's UserDataSerializer, each test on its own
     /// preferences file.
     /// </summary>
     public class SaveDataTests
